@@ -82,6 +82,7 @@ namespace MetaCleanForOutlook
 
         internal Microsoft.Office.Tools.Ribbon.RibbonTab tab1;
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup group1;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton configMetaClean;
     }
 
     partial class ThisRibbonCollection

@@ -8,6 +8,8 @@ namespace MetaCleanForOutlook
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Tools.Office.ProgrammingModel.dll", "14.0.0.0")]
     internal sealed partial class Globals
     {
+        private static MetaCleanForOutlook.ThisAddIn _ThisAddIn;
+
         private static Microsoft.Office.Tools.Outlook.Factory _factory;
 
         private static ThisRibbonCollection _ThisRibbonCollection;

@@ -17,7 +17,6 @@ using log4net;
 using log4net.Repository.Hierarchy;
 using System.Linq;
 using MetaCleanForOutlook.Utils;
-using MetaCleanForOutlook.Utils.Compression;
 using System.Security.Cryptography;
 using System.Collections.Concurrent;
 using System.IO.Compression;
@@ -28,6 +27,21 @@ namespace MetaCleanForOutlook
     [System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
     public sealed partial class ThisAddIn : Microsoft.Office.Tools.Outlook.OutlookAddInBase
     {
+        internal Outlook.Application Application;
+        internal Microsoft.Office.Tools.CustomTaskPaneCollection CustomTaskPanes;
+        private object missing;
+        public static ResourceManager res_mananager;
+        public Tools.GeneralTools tools;
+        public ConfigMetaClean formularioConfiguracion;
+        private Loading ventanaCargando;
+        private string[] ficherosAdjuntos;
+        private string fileType = "";
+        private string[] extensionsArray;
+        private List<string> list;
+        public bool reinicioOutlookPendiente = false;
+        private PeriodicTaskGetMetadataTemplate tareaPlantillaMetadatos;
+        private PeriodicTaskUploadLogMetadata tareaEnvioLogs;
+
         public string erroresProcesoFichero = "";
         public bool isPlugInOperativo = true;
         public bool canModifyTemplate = true;
@@ -57,7 +71,7 @@ namespace MetaCleanForOutlook
         public List<string> MicrosoftOfficeFileListProcess = new List<string>();
         public List<string> DLPFileList = new List<string>();
 
-        public static bool isLicenciaCorp = false;
+        public bool isLicenciaCorp = false;
 
         public static string nombreAplicacion = "MetaClean for Outlook";
         public static string versionAplicacion = "v.3.4.4";
@@ -82,7 +96,7 @@ namespace MetaCleanForOutlook
         private bool IsUpdateUrlReachable()
         {
             string url = urlActualizacionBradelix + DateTime.Now.ToString("hh.mm.ss.ffffff");
-            return Tools.IsReachableUri(url, true);
+            return Utils.Tools.IsReachableUri(url, true);
         }
 
         public static bool metaCleanCLrunning = false;
@@ -105,7 +119,7 @@ namespace MetaCleanForOutlook
 
         public string urlActualizacionBradelix              = "https://www.vendor.example/downloads/Update/metacleanForOutlookVersion.txt?time="; //11/02/2022 Notificacion de actualizaciones silenciosa sin nuevas versiones
 
-        private System.DateTime fechaFinSuscripcion = System.DateTime.Today;
+        public System.DateTime fechaFinSuscripcion = System.DateTime.Today;
 
         private void Application_ItemLoad(object Item)
         {
@@ -529,7 +543,7 @@ namespace MetaCleanForOutlook
                                 sHTML += "</ul>";
                                 sHTML += "<p>" + res_mananager.GetString("EtiquetasDLP").Replace("XXX", dlpTags) + "</p>";
                                 sHTML = "<p>" + res_mananager.GetString("CabeceraEmailDLP") + "</p><p>" + res_mananager.GetString("EmailNotificacionEventoDLP").Replace("XXX", GetSenderSMTPAddress(email)).Replace("YYY", DLPFileList.Count.ToString()) + "</p>" + sHTML;
-                                Tools.enviarEmail(emailDLP_Administrator, "support@vendor.example", res_mananager.GetString("EmailAsuntoNotifDLP"), sHTML);
+                                Utils.Tools.enviarEmail(emailDLP_Administrator, "support@vendor.example", res_mananager.GetString("EmailAsuntoNotifDLP"), sHTML);
                             }
 
                             string[] mensaje = new string[] { res_mananager.GetString("AvisosFicherosProcesados") + " ", Environment.NewLine, Environment.NewLine, erroresProcesoFichero, Environment.NewLine, res_mananager.GetString("MensajeAlertaDLP1").Replace("XXX",DLPFileList.Count.ToString()) };
@@ -806,6 +820,63 @@ namespace MetaCleanForOutlook
             {
                 return userLogged;
             }
+        }
+
+        private void ThisAddIn_Startup(object sender, System.EventArgs e)
+        {
+            tools = new Tools.GeneralTools();
+            rootPathAppCore = tools.InstallBaseDirectory;
+            metadataTemplateConfigFile = Path.Combine(rootPathAppCore, "office_metadata.properties");
+            res_mananager = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName == "es" ? Lenguajes.Resource_es.ResourceManager : Lenguajes.Resource_en.ResourceManager;
+
+            Dictionary<string, string> configuracion = tools.getCustomProperties(rootPathAppCore);
+            string valor;
+            isDebugMode = configuracion.TryGetValue("debugMode", out valor) && valor.ToLower().Contains("true");
+
+            // The add-in's log is also the metadata log that the Dashboard task rotates and uploads;
+            // the minimal lock leaves the file closed between writes, so it can be moved.
+            prevMetadataLogFile = Path.Combine(rootPathAppCore, "logFiles", "MetaCleanForOutlook.log");
+            log4net.Appender.FileAppender appender = new log4net.Appender.FileAppender { File = prevMetadataLogFile, AppendToFile = true, LockingModel = new log4net.Appender.FileAppender.MinimalLock(), Layout = new log4net.Layout.PatternLayout("%date [%thread] %-5level - %message%newline") };
+            appender.ActivateOptions();
+            Hierarchy repositorio = (Hierarchy)LogManager.GetRepository(Assembly.GetExecutingAssembly());
+            log4net.Config.BasicConfigurator.Configure(repositorio, appender);
+            repositorio.Root.Level = isDebugMode ? log4net.Core.Level.Debug : log4net.Core.Level.Info;
+
+            // Corporate settings: the key names are listed in README.md.
+            formularioConfiguracion = new ConfigMetaClean();
+            Dictionary<string, string> activacion = formularioConfiguracion.getConfigProperties();
+            Func<string, string> clave = k => activacion.TryGetValue(k, out string v) ? v : "";
+            clienteCorporativo = clave("cliente");
+            tools.cliente = clienteCorporativo;
+            isLicenciaCorp = clienteCorporativo.Length > 0;
+            string servidor = clave("dashboardUrl");
+            if (servidor.Length > 0)
+            {
+                dashboardUrlConnection = servidor.EndsWith(dashboardUrlContext) ? servidor : servidor.TrimEnd('/') + dashboardUrlContext;
+            }
+            proxyURL = clave("proxyURL");
+            proxyUser = clave("proxyUser");
+            proxyPasswd = clave("proxyPasswd");
+            canModifyTemplate = !clave("canModifyTemplate").ToLower().Contains("false");
+
+            userLogged = tools.getUserName();
+            Utils.Tools.computerName = Environment.MachineName;
+
+            isPlugInOperativo = tools.licenciaOperativa();
+            if (isPlugInOperativo)
+            {
+                plantillaConfiguracion = configuracion;
+                metadataTemplateDashBoardSHA256 = configuracion.TryGetValue("metadataTemplateDashBoardSHA256", out valor) ? valor : "";
+            }
+
+            Application.ItemSend += new Outlook.ApplicationEvents_11_ItemSendEventHandler(Application_ItemSend);
+
+            if (dashboardUrlConnection.Length >= 8)
+            {
+                tareaPlantillaMetadatos = new PeriodicTaskGetMetadataTemplate(intervalCopyMetadataTemplateMilliseconds);
+                tareaEnvioLogs = new PeriodicTaskUploadLogMetadata(intervalSendLogMilliseconds);
+            }
+            Log.Info(nombreAplicacion + " " + versionAplicacion + " :::: Usuario: " + userLogged + " :::: Operativo: " + isPlugInOperativo + " :::: Cliente: " + clienteCorporativo);
         }
 
         private void ThisAddIn_Shutdown(object sender, System.EventArgs e) { }
