@@ -1246,7 +1246,7 @@ namespace MetaCleanForOutlook
             // and switches the add-in OFF.
             if (!this.checkBoxPDF.Checked && !this.checkBoxMicrosoftOffice.Checked && !this.checkBoxOpenOffice.Checked && !this.checkBoxMultimedia.Checked)
             {
-                MessageBox.Show(ThisAddIn.res_mananager.GetString("MetaCleanPluginOff"), ThisAddIn.res_mananager.GetString("MConfiguracionGuardadaOK_Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(ThisAddIn.res_mananager.GetString("MetaCleanPluginOff"), ThisAddIn.res_mananager.GetString("ConfiguracionGuardadaOK_Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 radioButtonMetaCleanOFF.Checked = true;
                 return true;
             }
