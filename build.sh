@@ -1,0 +1,21 @@
+#!/usr/bin/env bash
+# Builds both parts and the stand-ins into the install layout of ../shared/PLAN.md (default out/),
+# then runs all tests under Xvfb:   bash build.sh [OUT] [--no-tests]
+set -euo pipefail
+cd "$(dirname "$0")"
+OUT=$(realpath -m "${1:-out}")
+export MONO_IOMAP=all
+build() { dotnet build "$1" -c Release -nologo -v q "${@:2}"; }
+
+rm -rf "$OUT"
+build 001_MetaCleanForOutlook/MetaCleanForOutlook.csproj -o "$OUT/addin"
+build 002_SendFileWebService/SendFileWebService.csproj -o "$OUT/resources/extra"
+build stubs/MetaCleanMail/MetaCleanMail.csproj -o "$OUT"
+build stubs/Dashboard/Dashboard.csproj -o "$OUT/dashboard"
+build stubs/Outlook/OutlookHost/OutlookHost.csproj
+mkdir -p "$OUT/host" "$OUT/logFiles" "$OUT/MetaCleanSendLogFiles"
+cp stubs/Outlook/OutlookHost/bin/Release/net48/OutlookHost.exe* "$OUT/host/"
+cp -r stubs/Dashboard/data "$OUT/dashboard/"
+cp -r 001_MetaCleanForOutlook/install/. "$OUT/"
+echo "Installed into $OUT"
+[ "${2:-}" = "--no-tests" ] && exit 0
