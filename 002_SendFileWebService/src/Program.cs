@@ -33,7 +33,7 @@ namespace SendFileWebService
             // Only the first two bytes decide the format. Zip-based packages start with "PK" and
             // count as never protected here. Any header other than the two tested ones also
             // returns false.
-            string header = Encoding.Default.GetString(bytes.Take(2).ToArray());
+            string header = Encoding.GetEncoding(1252).GetString(bytes.Take(2).ToArray());
             if (header == "PK")
             {
                 return false;
@@ -63,7 +63,7 @@ namespace SendFileWebService
                     return false;
                 }
                 // Don't think 2000 is critical
-                if (Encoding.Default.GetString(bytes.Take(2000).ToArray()).Replace("\0", " ").Contains("E n c r y p t e d P a c k a g e"))
+                if (Encoding.GetEncoding(1252).GetString(bytes.Take(2000).ToArray()).Replace("\0", " ").Contains("E n c r y p t e d P a c k a g e"))
                 {
                     return true;
                 }
@@ -174,9 +174,9 @@ namespace SendFileWebService
                 using (WordprocessingDocument doc = WordprocessingDocument.Open(fileName, true))
                 {
                     TrackRevisions trackRevisions = new TrackRevisions { Val = false };
-                    // Settings is read without a null check on DocumentSettingsPart, so a document
-                    // without a settings part throws here and its message is returned.
-                    if (doc.MainDocumentPart.DocumentSettingsPart.Settings != null)
+                    // The null check covers DocumentSettingsPart too, so a document without a
+                    // settings part skips this step instead of failing.
+                    if (doc.MainDocumentPart.DocumentSettingsPart?.Settings != null)
                     {
                         doc.MainDocumentPart!.DocumentSettingsPart!.Settings.Append(trackRevisions);
                     }
@@ -375,8 +375,8 @@ namespace SendFileWebService
 
                 // Each entry, including the first, which also served as urlWebService, goes
                 // through the same checks in order, and only the first failing check is recorded
-                // for that file. Files that fail a check print nothing, because hasError is never
-                // written out for those cases.
+                // for that file. A file that fails a check has its code printed after the checks,
+                // in the same form as the other error line.
                 for (int i = 0; i < argsValidated.Count; i++)
                 {
                     hasError = "";
@@ -433,6 +433,7 @@ namespace SendFileWebService
 
 
                         }
+                        if (hasError is "ficheroNoExiste" or "PermisosEscritura" or "ficheroAbierto" or "ficheroProtegido") Console.WriteLine($"Updating metadata file: {Path.GetFileName(argsValidated[i])} :::: Error :::: {hasError}");
                     }
                     catch (Exception ex)
                     {
