@@ -20,7 +20,7 @@ using Cust = DocumentFormat.OpenXml.CustomProperties;
 static class Program
 {
     const string CorpToken = "f.Rt{GTrep}-#ds.";
-    static readonly string Root = Path.GetDirectoryName(typeof(Program).Assembly.Location);
+    static readonly string Root = Path.GetDirectoryName(typeof(Program).Assembly.Location.Replace('\\', Path.DirectorySeparatorChar));
     static readonly List<string> Log = new List<string>();
 
     static int Main(string[] args)
