@@ -13,9 +13,19 @@ build 002_SendFileWebService/SendFileWebService.csproj -o "$OUT/resources/extra"
 build stubs/MetaCleanMail/MetaCleanMail.csproj -o "$OUT"
 build stubs/Dashboard/Dashboard.csproj -o "$OUT/dashboard"
 build stubs/Outlook/OutlookHost/OutlookHost.csproj
-mkdir -p "$OUT/host" "$OUT/logFiles" "$OUT/MetaCleanSendLogFiles"
+mkdir -p "$OUT/host" "$OUT/logFiles" "$OUT/MetaCleanSendLogFiles" "$OUT/bin"
+cp stubs/IExplore.exe "$OUT/bin/"
 cp stubs/Outlook/OutlookHost/bin/Release/net48/OutlookHost.exe* "$OUT/host/"
 cp -r stubs/Dashboard/data "$OUT/dashboard/"
 cp -r 001_MetaCleanForOutlook/install/. "$OUT/"
 echo "Installed into $OUT"
 [ "${2:-}" = "--no-tests" ] && exit 0
+TEST_ARGS=("${@:2}")
+
+# Tests: the helper's (002) and the add-in's, on the install just built, with the Mono registry
+# and the browser stand-in's record in a temp folder of their own.
+build tests/MetaCleanHelper.Tests/MetaCleanHelper.Tests.csproj
+build tests/AddIn.Tests/AddIn.Tests.csproj
+export METACLEAN_ROOT="$OUT" MONO_REGISTRY_PATH=$(mktemp -d) PATH="$OUT/bin:$PATH"
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+xvfb-run -a mono "$runner" tests/MetaCleanHelper.Tests/bin/Release/net48/MetaCleanHelper.Tests.dll tests/AddIn.Tests/bin/Release/net48/AddIn.Tests.dll -noshadow -parallel none "${TEST_ARGS[@]}"

@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace AddIn.Tests
+{
+    /// <summary>The add-in's jobs, each started through the stand-in Outlook on its own copy of the install.</summary>
+    public class AddInTests
+    {
+        private static string Settings(AddInRun run) { return File.ReadAllText(run.File_("office_metadata.properties")); }
+
+        private static string Dialogs(AddInRun run) { return string.Join("\n", run.Driver.Dialogs()); }
+
+        private static void Corporate(AddInRun run, Server dashboard, params string[] more)
+        {
+            run.Set("activation/activation.key", new[] { "cliente=ACME", "dashboardUrl=" + dashboard.Url }.Concat(more).ToArray());
+        }
+
+        [Fact]
+        public void StartupLoadsLanguageSettingsAndLicenceAndShowsTheRibbon()
+        {
+            using (var run = new AddInRun())
+            {
+                string output = run.Driver.Start(-1);
+                Assert.Contains("Ribbon: MetaClean > Settings > MetaClean for Outlook (enabled)", output);
+                Assert.Equal("MetaCleanForOutlook.Lenguajes.Resource_en", run.Driver.Get("res_mananager"));
+                Assert.Equal("True", run.Driver.Get("isPlugInOperativo"));
+                Assert.Contains("MetaCleanPower=True", run.Driver.Get("plantillaConfiguracion"));
+                Assert.Equal(run.Root, run.Driver.Get("rootPathAppCore"));
+                Assert.Contains("Operativo: True", File.ReadAllText(run.File_("logFiles/MetaCleanForOutlook.log")));
+                Assert.Empty(run.Driver.Dialogs());
+            }
+        }
+
+        [Fact]
+        public void ExpiredTrialWarnsAtStartupAndDisablesTheRibbon()
+        {
+            using (var run = new AddInRun())
+            {
+                string output = run.Driver.Start(40);
+                Assert.Contains("Trial period expired | Your trial license has expired.", Dialogs(run));
+                Assert.Contains("MetaClean for Outlook (disabled)", output);
+                Assert.Null(run.Driver.Get("plantillaConfiguracion"));
+                run.Driver.ClickRibbon();
+                Assert.Contains("is disabled", run.Driver.Output());
+            }
+        }
+
+        [Fact]
+        public void RibbonButtonOpensTheSettingsWindowLaidOutWithTheStoredSettings()
+        {
+            using (var run = new AddInRun(r => r.Set("office_metadata.properties", "excluded-Domains=partner.example")))
+            {
+                run.Driver.Start(-1);
+                run.Driver.Script("ConfigMetaClean", "dump:textBoxExcludedDomains", "dump:textBoxTitle", "dump:tabControlPlantilla", "dump:labelComprar", "hide");
+                run.Driver.ClickRibbon();
+                string[] dump = run.Driver.Dialogs();
+                Assert.StartsWith("textBoxExcludedDomains {X=", dump[0]);
+                Assert.EndsWith(" partner.example True", dump[0]);
+                Assert.EndsWith(" False", dump[1]);
+                Assert.DoesNotContain("{X=0,Y=0}", string.Join("\n", dump));
+                Assert.Contains("Update", dump[3]);
+            }
+        }
+
+        [Fact]
+        public void SavingTheSettingsWindowWritesTheSettingsFile()
+        {
+            using (var run = new AddInRun())
+            {
+                run.Driver.Start(-1);
+                run.Driver.Script("ConfigMetaClean", "click:radioButtonCustom", "set:textBoxTitle=Quarterly report", "check:checkBoxRemoveModDate=False",
+                    "set:textBoxExcludedDomains=partner.example, other.example", "check:checkBoxZIP=False", "click:labelSaveConfig", "hide");
+                run.Driver.ClickRibbon();
+                Assert.Contains("The configuration has been saved successfully.", Dialogs(run));
+                string settings = Settings(run);
+                Assert.Contains("title=Quarterly report", settings);
+                Assert.Contains("removeAllMetadata=False", settings);
+                Assert.Contains("creationDate=\n", settings);
+                Assert.Matches(@"modificationDate=\d\d/\d\d/\d{4}, \d\d:\d\d:\d\d", settings);
+                Assert.Contains("excluded-Domains=partner.example, other.example", settings);
+                Assert.Contains("fileType-ZIP=False", settings);
+                Assert.Contains("title=Quarterly report", run.Driver.Get("plantillaConfiguracion"));
+            }
+        }
+
+        [Theory]
+        [InlineData("set:textBoxExcludedDomains=http://partner.example", "The domain 'http://partner.example' is not valid")]
+        [InlineData("set:textBoxExcludedDomains=partner", "The domain 'partner' is not valid")]
+        [InlineData("set:textBoxCompany=A=B", "The field Company contains the character '='")]
+        public void SavingRefusesBadDomainsAndEqualSigns(string step, string refusal)
+        {
+            using (var run = new AddInRun())
+            {
+                string before = Settings(run);
+                run.Driver.Start(-1);
+                run.Driver.Script("ConfigMetaClean", "click:radioButtonCustom", step, "click:labelSaveConfig", "hide");
+                run.Driver.ClickRibbon();
+                Assert.Contains(refusal, Dialogs(run));
+                Assert.Equal(before, Settings(run));
+            }
+        }
+
+        [Fact]
+        public void CorporateClientIsRefusedByTheLicenceServerAndCannotSaveWithoutTemplateRights()
+        {
+            using (var run = new AddInRun())
+            using (var dashboard = new Server(run.Root))
+            {
+                Corporate(run, dashboard, "canModifyTemplate=False");
+                string before = Settings(run);
+                run.Driver.Start(-1);
+                Assert.Contains("The number of licenses purchased has been exceeded.", Dialogs(run));
+                Assert.Equal("True", run.Driver.Get("isLicenciaCorp"));
+                run.Driver.Script("ConfigMetaClean", "set:textBoxTitle=Mine", "click:labelSaveConfig", "hide");
+                run.Driver.ClickRibbon();
+                Assert.Contains("Administrator privileges are needed", Dialogs(run));
+                Assert.Equal(before, Settings(run));
+                Assert.Contains("licence registration refused", dashboard.Log);
+            }
+        }
+
+        [Fact]
+        public void SettingsFileRoundTripsThroughSetAndGetCustomProperties()
+        {
+            using (var run = new AddInRun())
+            {
+                run.Driver.Start(-1);
+                Assert.Equal("title=Q3\nkeyWordsAlert=a=b\nProject\\ Code=X 1\nMetaCleanPower=True", run.Driver.RoundTrip("title=Q3", "keyWordsAlert=a=b", "Project\\ Code=X 1", "MetaCleanPower=True"));
+            }
+        }
+    }
+}
