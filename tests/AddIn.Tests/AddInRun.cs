@@ -53,7 +53,7 @@ namespace AddIn.Tests
         public void Dispose()
         {
             try { Driver.Stop(); } catch (Exception) { }
-            AppDomain.Unload(domain);
+            // The domain stays loaded: unloading finalizes its forms, which Mono's Windows Forms cannot do.
             Directory.Delete(Root, true);
         }
 

@@ -108,6 +108,11 @@ namespace AddIn.Tests
 
         private void Play()
         {
+            try { PlayForms(); } catch (InvalidOperationException) { } // a form opened on another thread meanwhile
+        }
+
+        private void PlayForms()
+        {
             foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !handled.Contains(f)).ToList())
             {
                 string type = form.GetType().Name;

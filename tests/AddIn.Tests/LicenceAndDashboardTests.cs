@@ -1,0 +1,93 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace AddIn.Tests
+{
+    /// <summary>Update and Buy from the settings window, and the Dashboard timers against the stand-in server.</summary>
+    public class LicenceAndDashboardTests
+    {
+        private static string Dialogs(AddInRun run) { return string.Join("\n", run.Driver.Dialogs()); }
+
+        [Fact]
+        public void TheUpdateLabelReportsThatThereIsNoNewVersion()
+        {
+            using (var run = new AddInRun())
+            {
+                run.Driver.Start(-1);
+                run.Driver.Script("ConfigMetaClean", "click:labelComprar", "hide");
+                run.Driver.ClickRibbon();
+                Assert.Contains("MetaClean for Outlook update | You already have the latest version of MetaClean for Outlook.", Dialogs(run));
+                Assert.False(File.Exists(run.File_("MetaCleanMailTemp.exe")));
+            }
+        }
+
+        [Fact]
+        public void TheBuyFormShowsTheMachineIdRefusesShortCodesAndTheActivationAndOpensTheShop()
+        {
+            string record = Path.Combine(Path.GetTempPath(), "iexplore-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("IEXPLORE_RECORD", record);
+            using (var run = new AddInRun())
+            using (var dashboard = new Server(run.Root))
+            {
+                run.Set("activation/activation.key", "cliente=ACME", "dashboardUrl=" + dashboard.Url);
+                run.Driver.Start(-1);
+                run.Driver.Script("ConfigMetaClean", "click:labelComprar", "hide");
+                run.Driver.Script("BuyForm", "dump:textBoxMetaCleanID", "set:textBoxActivationCode= abcd ", "click:labelActivate",
+                    "set:textBoxActivationCode=ABCDE-12345", "click:labelActivate", "click:labelComprar", "click:labelSalir");
+                run.Driver.ClickRibbon();
+                var id = Process.Start(new ProcessStartInfo("mono", run.File_("MetaCleanMail.exe") + " -MetaCleanID") { UseShellExecute = false, RedirectStandardOutput = true });
+                Assert.Contains("textBoxMetaCleanID ", Dialogs(run));
+                Assert.Contains(" " + id.StandardOutput.ReadToEnd() + " ", Dialogs(run));
+                Assert.Contains("Activation Error | Activation code error", Dialogs(run));
+                Assert.Contains("The license could not be activated: Activation refused", Dialogs(run));
+                Assert.DoesNotContain("activated successfully", Dialogs(run));
+                Assert.Contains("Trial", run.Driver.Get("versionLicencia"));
+                Assert.Contains("/producto/metaclean-for-outlook/", File.ReadAllText(record));
+            }
+            File.Delete(record);
+        }
+
+        [Fact]
+        public void ADownloadedTemplateLandsInTheSettingsAndAnUnchangedOneWritesNothing()
+        {
+            using (var run = new AddInRun())
+            using (var dashboard = new Server(run.Root))
+            {
+                run.Set("activation/activation.key", "dashboardUrl=" + dashboard.Url);
+                run.Driver.Start(-1);
+                run.Driver.RunPeriodicTask("PeriodicTaskGetMetadataTemplate");
+                string settings = File.ReadAllText(run.File_("office_metadata.properties"));
+                Assert.Contains("title=Confidential correspondence\n", settings);
+                Assert.Contains("removeAllMetadata=False\n", settings);
+                Assert.Contains("Project\\ Code=PRJ-0042\n", settings);
+                Assert.DoesNotContain("\nkeywords=", settings);
+                Assert.Matches("metadataTemplateDashBoardSHA256=[0-9a-f]{64}\n", settings);
+                Assert.Contains("title=Confidential correspondence", run.Driver.Get("plantillaConfiguracion"));
+                File.WriteAllText(run.File_("office_metadata.properties"), settings + "#unchanged\n");
+                run.Driver.RunPeriodicTask("PeriodicTaskGetMetadataTemplate");
+                Assert.EndsWith("#unchanged\n", File.ReadAllText(run.File_("office_metadata.properties")));
+            }
+        }
+
+        [Theory]
+        [InlineData(null, 0, 2)]
+        [InlineData("Error: log rechazado", 2, 0)]
+        public void RotatedLogsAreUploadedAndDeletedOnlyWhenTheServerTakesThem(string answer, int kept, int received)
+        {
+            using (var run = new AddInRun(r => File.WriteAllText(r.File_("MetaCleanSendLogFiles/older.log"), "older")))
+            using (var server = new Server(run.Root, answer))
+            {
+                run.Set("activation/activation.key", "dashboardUrl=" + server.Url);
+                run.Driver.Start(-1);
+                run.Driver.RunPeriodicTask("PeriodicTaskUploadLogMetadata");
+                Assert.Equal(kept, Directory.GetFiles(run.File_("MetaCleanSendLogFiles")).Length);
+                string[] logs = Directory.Exists(Path.Combine(server.Data, "logs")) ? Directory.GetFiles(Path.Combine(server.Data, "logs")) : new string[0];
+                Assert.Equal(received, logs.Length);
+                if (received > 0) Assert.Contains("Operativo: True", File.ReadAllText(logs.Single(f => f.EndsWith("_MetaCleanForOutlook.log"))));
+            }
+        }
+    }
+}
