@@ -22,10 +22,10 @@ echo "Installed into $OUT"
 [ "${2:-}" = "--no-tests" ] && exit 0
 TEST_ARGS=("${@:2}")
 
-# Tests: the helper's (002) and the add-in's, on the install just built, with the Mono registry
-# and the browser stand-in's record in a temp folder of their own.
+# Tests: the helper's (002) and the add-in's, on the install just built. Mono keeps the current
+# user's registry (the licence trial) under $HOME/.mono/registry, so the tests get a HOME of their own.
 build tests/MetaCleanHelper.Tests/MetaCleanHelper.Tests.csproj
 build tests/AddIn.Tests/AddIn.Tests.csproj
-export METACLEAN_ROOT="$OUT" MONO_REGISTRY_PATH=$(mktemp -d) PATH="$OUT/bin:$PATH"
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+export METACLEAN_ROOT="$OUT" PATH="$OUT/bin:$PATH" HOME=$(mktemp -d)
 xvfb-run -a mono "$runner" tests/MetaCleanHelper.Tests/bin/Release/net48/MetaCleanHelper.Tests.dll tests/AddIn.Tests/bin/Release/net48/AddIn.Tests.dll -noshadow -parallel none "${TEST_ARGS[@]}"

@@ -14,8 +14,7 @@ namespace AddIn.Tests
     public sealed class AddInRun : IDisposable
     {
         public readonly string Root = Path.Combine(Path.GetTempPath(), "mcroot-" + Guid.NewGuid().ToString("N"));
-        private readonly AppDomain domain;
-        public readonly Driver Driver;
+        public Driver Driver { get; private set; }
 
         public AddInRun(Action<AddInRun> prepare = null)
         {
@@ -29,8 +28,15 @@ namespace AddIn.Tests
             // The add-in names the programs it starts with backslash paths, whose folder Mono does
             // not take as the place of their libraries (see README.md).
             Environment.SetEnvironmentVariable("MONO_PATH", Root);
-            domain = AppDomain.CreateDomain(Root, null, new AppDomainSetup { ApplicationBase = Path.Combine(Root, "addin") });
-            Driver = (Driver)domain.CreateInstanceAndUnwrap(typeof(Driver).Assembly.FullName, typeof(Driver).FullName);
+            Driver = Restart();
+        }
+
+        /// <summary>Another start of the add-in on the same root, in a new AppDomain, as the next Outlook session.</summary>
+        public Driver Restart()
+        {
+            if (Driver != null) Driver.Stop();
+            var domain = AppDomain.CreateDomain(Root + "-" + Guid.NewGuid().ToString("N"), null, new AppDomainSetup { ApplicationBase = Path.Combine(Root, "addin") });
+            return (Driver)domain.CreateInstanceAndUnwrap(typeof(Driver).Assembly.FullName, typeof(Driver).FullName);
         }
 
         public string File_(string relative) { return Path.Combine(Root, relative); }

@@ -56,9 +56,9 @@ namespace AddIn.Tests
                 run.Driver.Script("ConfigMetaClean", "dump:textBoxExcludedDomains", "dump:textBoxTitle", "dump:tabControlPlantilla", "dump:labelComprar", "hide");
                 run.Driver.ClickRibbon();
                 string[] dump = run.Driver.Dialogs();
-                Assert.StartsWith("textBoxExcludedDomains {X=", dump[0]);
-                Assert.EndsWith(" partner.example True", dump[0]);
-                Assert.EndsWith(" False", dump[1]);
+                Assert.StartsWith("textBoxExcludedDomains|{X=", dump[0]);
+                Assert.EndsWith("|partner.example|True", dump[0]);
+                Assert.EndsWith("|False", dump[1]);
                 Assert.DoesNotContain("{X=0,Y=0}", string.Join("\n", dump));
                 Assert.Contains("Update", dump[3]);
             }
@@ -82,6 +82,11 @@ namespace AddIn.Tests
                 Assert.Contains("excluded-Domains=partner.example, other.example", settings);
                 Assert.Contains("fileType-ZIP=False", settings);
                 Assert.Contains("title=Quarterly report", run.Driver.Get("plantillaConfiguracion"));
+                Driver next = run.Restart();
+                next.Start(-1);
+                next.Script("ConfigMetaClean", "dump:textBoxTitle", "hide");
+                next.ClickRibbon();
+                Assert.EndsWith("|Quarterly report|True", next.Dialogs().Single());
             }
         }
 

@@ -84,7 +84,7 @@ namespace AddIn.Tests
             return value == null ? null : value.ToString();
         }
 
-        /// <summary>Runs a periodic task of the add-in with a short interval and waits for its first run.</summary>
+        /// <summary>Runs a periodic task of the add-in with a short interval, once, and waits for the run to end.</summary>
         public void RunPeriodicTask(string typeName)
         {
             Type type = typeof(MetaCleanForOutlook.ThisAddIn).Assembly.GetType("MetaCleanForOutlook.Utils." + typeName);
@@ -95,10 +95,10 @@ namespace AddIn.Tests
             bool started = false;
             while (DateTime.Now < limit && !(started && !worker.IsBusy))
             {
+                if (worker.IsBusy && !started) timerField.Stop();
                 started |= worker.IsBusy;
-                System.Threading.Thread.Sleep(20);
+                System.Threading.Thread.Sleep(5);
             }
-            timerField.Stop();
         }
 
         private static object GlobalAddIn()
@@ -122,10 +122,11 @@ namespace AddIn.Tests
                     dialogs.Add(form.Text + " | " + form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
                     form.DialogResult = (DialogResult)Enum.Parse(typeof(DialogResult), answers.Count > 0 ? answers.Dequeue() : "OK");
                 }
-                else if (scripts.ContainsKey(type) && scripts[type].Count > 0)
+                else if (type != "Loading")
                 {
+                    // A window no script expects is closed at once, so no test is left waiting.
                     handled.Add(form);
-                    string[] steps = scripts[type].Dequeue();
+                    string[] steps = scripts.ContainsKey(type) && scripts[type].Count > 0 ? scripts[type].Dequeue() : new[] { "hide" };
                     form.BeginInvoke((MethodInvoker)(() => { Run(form, steps); handled.Remove(form); }));
                 }
             }
@@ -143,7 +144,7 @@ namespace AddIn.Tests
                     case "set": control.Text = arg[1]; break;
                     case "check": ((CheckBox)control).Checked = bool.Parse(arg[1]); break;
                     case "click": typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty }); break;
-                    case "dump": dialogs.Add(control.Name + " " + control.Location + " " + control.Size + " " + control.Text + " " + control.Enabled); break;
+                    case "dump": dialogs.Add(string.Join("|", control.Name, control.Location, control.Size, control.Text, control.Enabled)); break;
                     case "hide": form.Hide(); break;
                 }
             }

@@ -39,8 +39,8 @@ namespace AddIn.Tests
                     "set:textBoxActivationCode=ABCDE-12345", "click:labelActivate", "click:labelComprar", "click:labelSalir");
                 run.Driver.ClickRibbon();
                 var id = Process.Start(new ProcessStartInfo("mono", run.File_("MetaCleanMail.exe") + " -MetaCleanID") { UseShellExecute = false, RedirectStandardOutput = true });
-                Assert.Contains("textBoxMetaCleanID ", Dialogs(run));
-                Assert.Contains(" " + id.StandardOutput.ReadToEnd() + " ", Dialogs(run));
+                                Assert.Contains("textBoxMetaCleanID|", Dialogs(run));
+                Assert.Contains("|" + id.StandardOutput.ReadToEnd() + "|", Dialogs(run));
                 Assert.Contains("Activation Error | Activation code error", Dialogs(run));
                 Assert.Contains("The license could not be activated: Activation refused", Dialogs(run));
                 Assert.DoesNotContain("activated successfully", Dialogs(run));
