@@ -17,14 +17,16 @@ namespace AddIn.Tests
             run.Set("activation/activation.key", new[] { "cliente=ACME", "dashboardUrl=" + dashboard.Url }.Concat(more).ToArray());
         }
 
-        [Fact]
-        public void StartupLoadsLanguageSettingsAndLicenceAndShowsTheRibbon()
+        [Theory]
+        [InlineData("en-GB", "Resource_en", "Settings")]
+        [InlineData("es-ES", "Resource_es", "Configuración")]
+        public void StartupLoadsLanguageSettingsAndLicenceAndShowsTheRibbon(string culture, string texts, string group)
         {
             using (var run = new AddInRun())
             {
-                string output = run.Driver.Start(-1);
-                Assert.Contains("Ribbon: MetaClean > Settings > MetaClean for Outlook (enabled)", output);
-                Assert.Equal("MetaCleanForOutlook.Lenguajes.Resource_en", run.Driver.Get("res_mananager"));
+                string output = run.Driver.Start(-1, culture);
+                Assert.Contains("Ribbon: MetaClean > " + group + " > MetaClean for Outlook (enabled)", output);
+                Assert.Equal("MetaCleanForOutlook.Lenguajes." + texts, run.Driver.Get("res_mananager"));
                 Assert.Equal("True", run.Driver.Get("isPlugInOperativo"));
                 Assert.Contains("MetaCleanPower=True", run.Driver.Get("plantillaConfiguracion"));
                 Assert.Equal(run.Root, run.Driver.Get("rootPathAppCore"));

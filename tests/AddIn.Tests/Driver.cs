@@ -25,8 +25,9 @@ namespace AddIn.Tests
         private Timer timer;
 
         /// <summary>trialStartDaysAgo &lt; 0 starts from a registry without the add-in's key.</summary>
-        public string Start(int trialStartDaysAgo)
+        public string Start(int trialStartDaysAgo, string uiCulture = "en-US")
         {
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(uiCulture);
             Console.SetOut(output);
             Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Bradelix", false);
             if (trialStartDaysAgo >= 0)
