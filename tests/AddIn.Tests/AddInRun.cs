@@ -88,6 +88,24 @@ namespace AddIn.Tests
             return path;
         }
 
+        /// <summary>An .xlsx with author and title, beside the given file.</summary>
+        public static string Xlsx(string besides, string name)
+        {
+            string path = Path.Combine(Path.GetDirectoryName(besides), name);
+            using (var doc = SpreadsheetDocument.Create(path, SpreadsheetDocumentType.Workbook))
+            {
+                doc.AddWorkbookPart().Workbook = new DocumentFormat.OpenXml.Spreadsheet.Workbook(new DocumentFormat.OpenXml.Spreadsheet.Sheets());
+                doc.PackageProperties.Creator = "Ann Author";
+                doc.PackageProperties.Title = "Budget";
+            }
+            return path;
+        }
+
+        public static string XlsxAuthorAndTitle(string path)
+        {
+            using (var doc = SpreadsheetDocument.Open(path, false)) return doc.PackageProperties.Creator + ";" + doc.PackageProperties.Title;
+        }
+
         public static string DocumentXml(string path)
         {
             using (var doc = WordprocessingDocument.Open(path, false)) return doc.MainDocumentPart.Document.OuterXml;

@@ -19,9 +19,11 @@ namespace AddIn.Tests
                 string docx = AddInRun.Docx(Name(".docx"), "Quarterly figures");
                 string png = Path.Combine(Path.GetDirectoryName(docx), Name(".png"));
                 File.WriteAllBytes(png, new byte[] { 137, 80, 78, 71, 1, 2, 3 });
+                string xlsx = AddInRun.Xlsx(docx, Name(".xlsx"));
                 run.Driver.Start(-1);
                 run.Driver.Answer("Yes");
-                run.Driver.Send("someone@other.example", "see attached", docx, png);
+                run.Driver.Send("someone@other.example", "see attached", docx, xlsx, png);
+                Assert.Equal(";", AddInRun.XlsxAuthorAndTitle(run.Delivered(Path.GetFileName(xlsx))));
                 Assert.Contains("Delivered to", run.Driver.Output());
                 Assert.Equal("author=;title=;company=;text=Quarterly figures;comments=0", AddInRun.Properties(run.Delivered(Path.GetFileName(docx))));
                 Assert.Equal(File.ReadAllBytes(png), File.ReadAllBytes(run.Delivered(Path.GetFileName(png))));
