@@ -54,6 +54,17 @@ namespace AddIn.Tests
             File.WriteAllLines(File_(relative), lines);
         }
 
+        /// <summary>Every dialog the driver answered and every window dump, one a line.</summary>
+        public string Dialogs() { return string.Join("\n", Driver.Dialogs()); }
+
+        public string Settings() { return File.ReadAllText(File_("office_metadata.properties")); }
+
+        /// <summary>Makes the licence corporate, registering with the given Dashboard server.</summary>
+        public void Corporate(Server dashboard, params string[] more)
+        {
+            Set("activation/activation.key", new[] { "cliente=ACME", "dashboardUrl=" + dashboard.Url }.Concat(more).ToArray());
+        }
+
         public string Delivered(string name) { return Directory.GetFiles(File_("outbox"), name, SearchOption.AllDirectories).Single(); }
 
         public void Dispose()

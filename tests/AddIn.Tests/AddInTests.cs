@@ -8,15 +8,6 @@ namespace AddIn.Tests
     /// <summary>The add-in's jobs, each started through the stand-in Outlook on its own copy of the install.</summary>
     public class AddInTests
     {
-        private static string Settings(AddInRun run) { return File.ReadAllText(run.File_("office_metadata.properties")); }
-
-        private static string Dialogs(AddInRun run) { return string.Join("\n", run.Driver.Dialogs()); }
-
-        private static void Corporate(AddInRun run, Server dashboard, params string[] more)
-        {
-            run.Set("activation/activation.key", new[] { "cliente=ACME", "dashboardUrl=" + dashboard.Url }.Concat(more).ToArray());
-        }
-
         [Theory]
         [InlineData("en-GB", "Resource_en", "Settings")]
         [InlineData("es-ES", "Resource_es", "Configuración")]
@@ -41,7 +32,7 @@ namespace AddIn.Tests
             using (var run = new AddInRun())
             {
                 string output = run.Driver.Start(40);
-                Assert.Contains("Trial period expired | Your trial license has expired.", Dialogs(run));
+                Assert.Contains("Trial period expired | Your trial license has expired.", run.Dialogs());
                 Assert.Contains("MetaClean for Outlook (disabled)", output);
                 Assert.Null(run.Driver.Get("plantillaConfiguracion"));
                 run.Driver.ClickRibbon();
@@ -75,8 +66,8 @@ namespace AddIn.Tests
                 run.Driver.Script("ConfigMetaClean", "click:radioButtonCustom", "set:textBoxTitle=Quarterly report", "check:checkBoxRemoveModDate=False",
                     "set:textBoxExcludedDomains=partner.example, other.example", "check:checkBoxZIP=False", "click:labelSaveConfig", "hide");
                 run.Driver.ClickRibbon();
-                Assert.Contains("The configuration has been saved successfully.", Dialogs(run));
-                string settings = Settings(run);
+                Assert.Contains("The configuration has been saved successfully.", run.Dialogs());
+                string settings = run.Settings();
                 Assert.Contains("title=Quarterly report", settings);
                 Assert.Contains("removeAllMetadata=False", settings);
                 Assert.Contains("creationDate=\n", settings);
@@ -100,12 +91,12 @@ namespace AddIn.Tests
         {
             using (var run = new AddInRun())
             {
-                string before = Settings(run);
+                string before = run.Settings();
                 run.Driver.Start(-1);
                 run.Driver.Script("ConfigMetaClean", "click:radioButtonCustom", step, "click:labelSaveConfig", "hide");
                 run.Driver.ClickRibbon();
-                Assert.Contains(refusal, Dialogs(run));
-                Assert.Equal(before, Settings(run));
+                Assert.Contains(refusal, run.Dialogs());
+                Assert.Equal(before, run.Settings());
             }
         }
 
@@ -115,15 +106,15 @@ namespace AddIn.Tests
             using (var run = new AddInRun())
             using (var dashboard = new Server(run.Root))
             {
-                Corporate(run, dashboard, "canModifyTemplate=False");
-                string before = Settings(run);
+                run.Corporate(dashboard, "canModifyTemplate=False");
+                string before = run.Settings();
                 run.Driver.Start(-1);
-                Assert.Contains("The number of licenses purchased has been exceeded.", Dialogs(run));
+                Assert.Contains("The number of licenses purchased has been exceeded.", run.Dialogs());
                 Assert.Equal("True", run.Driver.Get("isLicenciaCorp"));
                 run.Driver.Script("ConfigMetaClean", "set:textBoxTitle=Mine", "click:labelSaveConfig", "hide");
                 run.Driver.ClickRibbon();
-                Assert.Contains("Administrator privileges are needed", Dialogs(run));
-                Assert.Equal(before, Settings(run));
+                Assert.Contains("Administrator privileges are needed", run.Dialogs());
+                Assert.Equal(before, run.Settings());
                 Assert.Contains("licence registration refused", dashboard.Log);
             }
         }

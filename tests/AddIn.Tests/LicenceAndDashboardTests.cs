@@ -9,8 +9,6 @@ namespace AddIn.Tests
     /// <summary>Update and Buy from the settings window, and the Dashboard timers against the stand-in server.</summary>
     public class LicenceAndDashboardTests
     {
-        private static string Dialogs(AddInRun run) { return string.Join("\n", run.Driver.Dialogs()); }
-
         [Fact]
         public void TheUpdateLabelReportsThatThereIsNoNewVersion()
         {
@@ -19,7 +17,7 @@ namespace AddIn.Tests
                 run.Driver.Start(-1);
                 run.Driver.Script("ConfigMetaClean", "click:labelComprar", "hide");
                 run.Driver.ClickRibbon();
-                Assert.Contains("MetaClean for Outlook update | You already have the latest version of MetaClean for Outlook.", Dialogs(run));
+                Assert.Contains("MetaClean for Outlook update | You already have the latest version of MetaClean for Outlook.", run.Dialogs());
                 Assert.False(File.Exists(run.File_("MetaCleanMailTemp.exe")));
             }
         }
@@ -32,18 +30,18 @@ namespace AddIn.Tests
             using (var run = new AddInRun())
             using (var dashboard = new Server(run.Root))
             {
-                run.Set("activation/activation.key", "cliente=ACME", "dashboardUrl=" + dashboard.Url);
+                run.Corporate(dashboard);
                 run.Driver.Start(-1);
                 run.Driver.Script("ConfigMetaClean", "click:labelComprar", "hide");
                 run.Driver.Script("BuyForm", "dump:textBoxMetaCleanID", "set:textBoxActivationCode= abcd ", "click:labelActivate",
                     "set:textBoxActivationCode=ABCDE-12345", "click:labelActivate", "click:labelComprar", "click:labelSalir");
                 run.Driver.ClickRibbon();
                 var id = Process.Start(new ProcessStartInfo("mono", run.File_("MetaCleanMail.exe") + " -MetaCleanID") { UseShellExecute = false, RedirectStandardOutput = true });
-                                Assert.Contains("textBoxMetaCleanID|", Dialogs(run));
-                Assert.Contains("|" + id.StandardOutput.ReadToEnd() + "|", Dialogs(run));
-                Assert.Contains("Activation Error | Activation code error", Dialogs(run));
-                Assert.Contains("The license could not be activated: Activation refused", Dialogs(run));
-                Assert.DoesNotContain("activated successfully", Dialogs(run));
+                Assert.Contains("textBoxMetaCleanID|", run.Dialogs());
+                Assert.Contains("|" + id.StandardOutput.ReadToEnd() + "|", run.Dialogs());
+                Assert.Contains("Activation Error | Activation code error", run.Dialogs());
+                Assert.Contains("The license could not be activated: Activation refused", run.Dialogs());
+                Assert.DoesNotContain("activated successfully", run.Dialogs());
                 Assert.Contains("Trial", run.Driver.Get("versionLicencia"));
                 Assert.Contains("/producto/metaclean-for-outlook/", File.ReadAllText(record));
             }
@@ -59,7 +57,7 @@ namespace AddIn.Tests
                 run.Set("activation/activation.key", "dashboardUrl=" + dashboard.Url);
                 run.Driver.Start(-1);
                 run.Driver.RunPeriodicTask("PeriodicTaskGetMetadataTemplate");
-                string settings = File.ReadAllText(run.File_("office_metadata.properties"));
+                string settings = run.Settings();
                 Assert.Contains("title=Confidential correspondence\n", settings);
                 Assert.Contains("removeAllMetadata=False\n", settings);
                 Assert.Contains("Project\\ Code=PRJ-0042\n", settings);
@@ -68,7 +66,7 @@ namespace AddIn.Tests
                 Assert.Contains("title=Confidential correspondence", run.Driver.Get("plantillaConfiguracion"));
                 File.WriteAllText(run.File_("office_metadata.properties"), settings + "#unchanged\n");
                 run.Driver.RunPeriodicTask("PeriodicTaskGetMetadataTemplate");
-                Assert.EndsWith("#unchanged\n", File.ReadAllText(run.File_("office_metadata.properties")));
+                Assert.EndsWith("#unchanged\n", run.Settings());
             }
         }
 

@@ -9,8 +9,6 @@ namespace AddIn.Tests
     {
         private static string Name(string extension) { return "doc-" + Guid.NewGuid().ToString("N").Substring(0, 8) + extension; }
 
-        private static string Dialogs(AddInRun run) { return string.Join("\n", run.Driver.Dialogs()); }
-
         [Fact]
         public void AttachmentsArriveCleanedAndAFileTheCoreCannotCleanIsReported()
         {
@@ -27,7 +25,7 @@ namespace AddIn.Tests
                 Assert.Contains("Delivered to", run.Driver.Output());
                 Assert.Equal("author=;title=;company=;text=Quarterly figures;comments=0", AddInRun.Properties(run.Delivered(Path.GetFileName(docx))));
                 Assert.Equal(File.ReadAllBytes(png), File.ReadAllBytes(run.Delivered(Path.GetFileName(png))));
-                Assert.Contains(Path.GetFileName(png) + " :::: Error ::::", Dialogs(run));
+                Assert.Contains(Path.GetFileName(png) + " :::: Error ::::", run.Dialogs());
                 Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), Path.GetFileName(docx))));
             }
         }
@@ -42,7 +40,7 @@ namespace AddIn.Tests
                 run.Driver.Answer("Cancel");
                 run.Driver.Send("someone@other.example", "draft", docx);
                 Assert.Contains("The add-in stopped the mail to someone@other.example", run.Driver.Output());
-                Assert.Contains("Track Changes is on and there are comments in this document.", Dialogs(run));
+                Assert.Contains("Track Changes is on and there are comments in this document.", run.Dialogs());
                 run.Driver.Answer("Yes");
                 run.Driver.Send("someone@other.example", "draft", docx);
                 string delivered = run.Delivered(Path.GetFileName(docx));
@@ -79,7 +77,7 @@ namespace AddIn.Tests
                 run.Driver.Start(-1);
                 run.Driver.Answer("No");
                 run.Driver.Send("c@other.example", "Hello,\nplease find the report Attached.");
-                Assert.Contains("no file is attached", Dialogs(run));
+                Assert.Contains("no file is attached", run.Dialogs());
                 Assert.Contains("The add-in stopped the mail", run.Driver.Output());
                 run.Driver.Send("c@other.example", "FYI\nFrom: x@a.example\nTo: y@b.example\nSubject: report\nSent: Monday\nthe attached report");
                 Assert.Single(run.Driver.Dialogs());
@@ -95,9 +93,9 @@ namespace AddIn.Tests
             {
                 run.Driver.Start(-1);
                 run.Driver.Send("c@other.example", "offer", docx);
-                Assert.Contains("Warning -Trial version-", Dialogs(run));
+                Assert.Contains("Warning -Trial version-", run.Dialogs());
                 Assert.Contains("The add-in stopped the mail", run.Driver.Output());
-                Assert.Contains("MetaCleanPower=False", File.ReadAllText(run.File_("office_metadata.properties")));
+                Assert.Contains("MetaCleanPower=False", run.Settings());
                 Assert.Equal("False", run.Driver.Get("isPlugInOperativo"));
                 run.Driver.Send("c@other.example", "offer", docx);
                 Assert.StartsWith("author=Ann Author;", AddInRun.Properties(run.Delivered(Path.GetFileName(docx))));
@@ -111,12 +109,12 @@ namespace AddIn.Tests
             using (var run = new AddInRun())
             using (var dashboard = new Server(run.Root))
             {
-                run.Set("activation/activation.key", "cliente=ACME", "dashboardUrl=" + dashboard.Url);
+                run.Corporate(dashboard);
                 run.Driver.Start(-1);
                 run.Driver.Send("c@other.example", "offer", docx);
-                Assert.Contains("The 31-day trial period of MetaClean for Outlook has expired.", Dialogs(run));
+                Assert.Contains("The 31-day trial period of MetaClean for Outlook has expired.", run.Dialogs());
                 Assert.Contains("The add-in stopped the mail", run.Driver.Output());
-                Assert.Contains("MetaCleanPower=False", File.ReadAllText(run.File_("office_metadata.properties")));
+                Assert.Contains("MetaCleanPower=False", run.Settings());
             }
         }
     }
