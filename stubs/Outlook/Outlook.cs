@@ -70,8 +70,6 @@ namespace Microsoft.Office.Interop.Outlook
             items = (to ?? "").Split(';', ',').Select(s => s.Trim()).Where(s => s.Length > 0).Select(s => new Recipient(s)).ToList();
         }
 
-        public int Count { get { return items.Count; } }
-
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }
 

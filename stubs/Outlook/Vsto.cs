@@ -110,12 +110,7 @@ namespace Microsoft.Office.Tools.Ribbon
 
     public class RibbonUIEventArgs : EventArgs { }
 
-    public class RibbonControlEventArgs : EventArgs
-    {
-        public RibbonControlEventArgs(RibbonControl control) { Control = control; }
-
-        public RibbonControl Control { get; private set; }
-    }
+    public class RibbonControlEventArgs : EventArgs { }
 
     public delegate void RibbonUIEventHandler(object sender, RibbonUIEventArgs e);
 
@@ -167,7 +162,7 @@ namespace Microsoft.Office.Tools.Ribbon
         public bool ShowImage { get; set; }
 
         /// <summary>Office's onAction callback: the user pressed the button.</summary>
-        public void OnAction() { if (Enabled) Click?.Invoke(this, new RibbonControlEventArgs(this)); }
+        public void OnAction() { if (Enabled) Click?.Invoke(this, new RibbonControlEventArgs()); }
     }
 
     /// <summary>Creates ribbon controls and keeps the ribbons built on it.</summary>
