@@ -155,9 +155,9 @@ namespace MetaCleanForOutlook
 
         private void labelSalir_Click(object sender, EventArgs e)
         {
-            // Hides rather than closes, so the same instance and its entered text can be shown
-            // again.
-            this.Hide();
+            // Closing a form shown with ShowDialog hides it without disposing it, so the same
+            // instance and its entered text can be shown again.
+            this.Close();
         } // labelSalir_Click
 
         private void labelSalir_MouseEnter(object sender, EventArgs e)

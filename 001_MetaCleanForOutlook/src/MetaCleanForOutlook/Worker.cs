@@ -16,23 +16,23 @@ namespace MetaCleanForOutlook
         // This method will be called when the thread is started.
         public void DoWork()
         {
-            // Blocks this thread until the form is hidden, because hiding a modal form ends
+            // Blocks this thread until the form is closed, because closing a modal form ends
             // ShowDialog.
             pantalla.Mensaje(mensaje);
             pantalla.ShowDialog();
         }
         /// <summary>
-        /// Called from another thread. Hide is marshalled to the thread that owns the form.
+        /// Called from another thread. Close is marshalled to the thread that owns the form.
         /// </summary>
         public void RequestStop()
         {
             if (pantalla.InvokeRequired)
             {
-                pantalla.Invoke((ThreadStart)delegate { pantalla.Hide(); });
+                pantalla.Invoke((ThreadStart)delegate { pantalla.Close(); });
             }
             else
             {
-                pantalla.Hide();
+                pantalla.Close();
             }
         }
     }
