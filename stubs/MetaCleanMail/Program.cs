@@ -3,7 +3,8 @@
 // (ThisAddIn.LanzaMetaCleanCorrecto, Loading.m_oWorker_DoWork, ConfigMetaClean, BuyForm).
 // It really cleans Office Open XML documents (DocumentFormat.OpenXml); every other format is
 // reported as an error. Activation always fails (no licence server), and a trial copy refuses
-// the metadata template.
+// the metadata template. -updateMetaClean stands in for the update server with
+// metacleanForOutlookVersion.txt (the latest version) and the folder update/ (its files).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -333,6 +334,19 @@ static class Program
         for (int i = 0; i < Math.Max(mine.Length, latest.Length) && cmp == 0; i++)
             cmp = (i < latest.Length ? latest[i] : 0).CompareTo(i < mine.Length ? mine[i] : 0);
         if (cmp <= 0) { Say("NoHayNuevaVersion", false); return 0; }
+        // The update server's package: the files of the new version in <root>/update/, copied over <root>.
+        string package = Path.Combine(Root, "update");
+        if (Directory.Exists(package))
+        {
+            foreach (string from in Directory.GetFiles(package, "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(Root, from.Substring(package.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(from, to, true);
+            }
+            Say("actualizacionRealizada", false);
+            return 0;
+        }
         Say("Version " + latestText + " is available, but the update package cannot be fetched here (no update server in this stand-in)");
         return 1;
     }

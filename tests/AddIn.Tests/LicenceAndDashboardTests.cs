@@ -10,7 +10,7 @@ namespace AddIn.Tests
     public class LicenceAndDashboardTests
     {
         [Fact]
-        public void TheUpdateLabelReportsThatThereIsNoNewVersion()
+        public void TheUpdateLabelReportsNoNewVersionThenInstallsANewerOneAndAsksForARestart()
         {
             using (var run = new AddInRun())
             {
@@ -18,6 +18,16 @@ namespace AddIn.Tests
                 run.Driver.Script("ConfigMetaClean", "click:labelComprar", "hide");
                 run.Driver.ClickRibbon();
                 Assert.Contains("MetaClean for Outlook update | You already have the latest version of MetaClean for Outlook.", run.Dialogs());
+                Assert.False(File.Exists(run.File_("MetaCleanMailTemp.exe")));
+
+                File.WriteAllText(run.File_("metacleanForOutlookVersion.txt"), "v.3.5.0");
+                Directory.CreateDirectory(run.File_("update/addin"));
+                File.WriteAllText(run.File_("update/addin/new-3.5.0.txt"), "3.5.0");
+                run.Driver.Script("ConfigMetaClean", "click:labelComprar", "click:labelComprar", "hide");
+                run.Driver.ClickRibbon();
+                Assert.Contains("MetaClean for Outlook update | MetaClean for Outlook has been updated successfully. Restart Outlook to use the new version.\n"
+                    + "MetaClean for Outlook update | The update has already been installed. Restart Outlook to complete it.", run.Dialogs());
+                Assert.Equal("3.5.0", File.ReadAllText(run.File_("addin/new-3.5.0.txt")));
                 Assert.False(File.Exists(run.File_("MetaCleanMailTemp.exe")));
             }
         }
