@@ -18,12 +18,14 @@ namespace AddIn.Tests
                 string png = Path.Combine(Path.GetDirectoryName(docx), Name(".png"));
                 File.WriteAllBytes(png, new byte[] { 137, 80, 78, 71, 1, 2, 3 });
                 string xlsx = AddInRun.Xlsx(docx, Name(".xlsx"));
+                string copy = AddInRun.Docx("old-" + Path.GetFileName(docx), "Last year"); // its name ends with the other's
                 run.Driver.Start(-1);
                 run.Driver.Answer("Yes");
-                run.Driver.Send("someone@other.example", "see attached", docx, xlsx, png);
+                run.Driver.Send("someone@other.example", "see attached", copy, docx, xlsx, png);
                 Assert.Equal(";", AddInRun.XlsxAuthorAndTitle(run.Delivered(Path.GetFileName(xlsx))));
                 Assert.Contains("Delivered to", run.Driver.Output());
                 Assert.Equal("author=;title=;company=;text=Quarterly figures;comments=0", AddInRun.Properties(run.Delivered(Path.GetFileName(docx))));
+                Assert.Equal("author=;title=;company=;text=Last year;comments=0", AddInRun.Properties(run.Delivered(Path.GetFileName(copy))));
                 Assert.Equal(File.ReadAllBytes(png), File.ReadAllBytes(run.Delivered(Path.GetFileName(png))));
                 Assert.Contains(Path.GetFileName(png) + " :::: Error ::::", run.Dialogs());
                 Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), Path.GetFileName(docx))));

@@ -150,8 +150,9 @@ namespace MetaCleanForOutlook
                                 {
                                     // This must be tested before the plain success case, because
                                     // "SuccessfulDlpWarning" also contains "Successful". A flagged
-                                    // attachment is left as it is.
-                                    if (line.Contains(nombreAdjunto + " :::: SuccessfulDlpWarning"))
+                                    // attachment is left as it is. The name is matched from the
+                                    // ": " before it, so "a.docx" does not match "copy-a.docx".
+                                    if (line.Contains(": " + nombreAdjunto + " :::: SuccessfulDlpWarning"))
                                     {
                                         ThisAddIn.Log.Warn("Alerta DLP activada para el fichero :::: " + nombreAdjunto + " :::: Usuario :::: " + ThisAddIn.userLogged);
                                         DLP_FileList.Add(nombreAdjunto);
@@ -160,14 +161,14 @@ namespace MetaCleanForOutlook
                                         break;
                                     }
 
-                                    else if (line.Contains(nombreAdjunto + " :::: Successful"))
+                                    else if (line.Contains(": " + nombreAdjunto + " :::: Successful"))
                                     {
                                         // The processed copy must already exist in the temp folder
                                         // under the same file name, or Add throws after the
                                         // original is gone.
                                         adjunto.Delete();
                                         string fileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), nombreAdjunto);
-                                        email.Attachments.Add(fileName);
+                                        Marshal.ReleaseComObject(attachments.Add(fileName));
                                         ThisAddIn.Log.Debug("Quito el fichero adjunto :::: " + nombreAdjunto + " :::: Adjunto el fichero procesado: " + fileName);
                                         ThisAddIn.Log.Info(ThisAddIn.res_mananager.GetString("FicheroProcesadoCorrectamente").Replace("XXX", nombreAdjunto));
                                         if(ThisAddIn.showWarningsTrackChangesMSDocuments)
