@@ -371,9 +371,9 @@ namespace MetaCleanForOutlook
                                     {
                                         if (MessageBox.Show(res_mananager.GetString("AvisoOlvidoFicherosAdjuntos"), res_mananager.GetString("TituloVentanaWarnings"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                                         {
-                                            Marshal.ReleaseComObject(attachments);
                                             return true;
                                         }
+                                        break;
                                     }
                                 }
                             }
