@@ -33,6 +33,20 @@ namespace AddIn.Tests
         }
 
         [Fact]
+        public void TheWaitWindowOfUpdateAndBuyEndsWhenTheirToolIsDoneBeforeItIsShown()
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                var worker = new MetaCleanForOutlook.Worker("Loading MetaClean ID, please wait ...");
+                var thread = new System.Threading.Thread(worker.DoWork);
+                thread.Start();
+                while (!thread.IsAlive) ;
+                worker.RequestStop();
+                Assert.True(thread.Join(10000));
+            }
+        }
+
+        [Fact]
         public void TheBuyFormShowsTheMachineIdRefusesShortCodesAndTheActivationAndOpensTheShop()
         {
             string record = Path.Combine(Path.GetTempPath(), "iexplore-" + Guid.NewGuid().ToString("N"));
