@@ -272,7 +272,8 @@ namespace MetaCleanForOutlook
             // ReadToEnd blocks until the child closes its standard output. The text it prints is
             // the result code that label22_Click compares against, such as
             // "actualizacionRealizada" or "NoHayNuevaVersion".
-            string ret = System.Diagnostics.Process.Start(procStartInfo).StandardOutput.ReadToEnd();
+            string ret;
+            using (System.Diagnostics.Process proceso = System.Diagnostics.Process.Start(procStartInfo)) ret = proceso.StandardOutput.ReadToEnd();
 
             // The progress worker is stopped and joined only after the child's output is fully
             // read. This keeps the download message on screen for the whole update.
@@ -559,7 +560,7 @@ namespace MetaCleanForOutlook
                 }
                 else
                 {
-                    ThisAddIn.Log.Warn("Metadata template is empty :::: " + resultadoJSON.ToString());
+                    ThisAddIn.Log.Warn("Metadata template is empty :::: " + resultadoJSON?.ToString());
                 }
             }
             catch (Exception ex)
@@ -668,6 +669,7 @@ namespace MetaCleanForOutlook
                 if (Globals.ThisAddIn.isLicenciaCorp && !Globals.ThisAddIn.canModifyTemplate)
                 {
                     MessageBox.Show(ThisAddIn.res_mananager.GetString("NecesitaPrivilegiosAdministrador"), ThisAddIn.res_mananager.GetString("ConfiguracionGuardadaOK_Title"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    labelSaveConfig.Enabled = true;
                     return;
                 }                
                 else
@@ -788,10 +790,9 @@ namespace MetaCleanForOutlook
                         if (splitLine.Length >= 2 && !key.StartsWith("#") && !key.StartsWith("//"))
                         {
                             indiceIgual = dataLine.IndexOf('=') + 1;
-                            // Only spaces are trimmed, not tabs. A repeated key makes Add throw,
-                            // which shows the load error and returns the entries read up to that
-                            // point.
-                            dictPropiedadesFichero.Add(key, dataLine.Substring(indiceIgual).Trim(charsToTrim));
+                            // Only spaces are trimmed, not tabs. A repeated key keeps the value of
+                            // its last line.
+                            dictPropiedadesFichero[key] = dataLine.Substring(indiceIgual).Trim(charsToTrim);
                         }
                     }
                 }

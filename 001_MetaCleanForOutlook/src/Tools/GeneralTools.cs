@@ -55,7 +55,7 @@ namespace Tools
                         if ((parts.Length >= 2) && (key.StartsWith("#") == false) && (key.StartsWith("/") == false) && (key.StartsWith("\\") == false))
                         {
                             position = line.IndexOf('=') + 1;
-                            _office_metadata_properties.Add(parts[0].Trim(delimiterChar), line.Substring(position).Trim(delimiterChar));
+                            _office_metadata_properties[parts[0].Trim(delimiterChar)] = line.Substring(position).Trim(delimiterChar);
                         }
                     }
                 }

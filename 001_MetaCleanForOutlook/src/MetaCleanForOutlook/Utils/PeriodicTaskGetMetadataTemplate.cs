@@ -136,10 +136,12 @@ namespace MetaCleanForOutlook.Utils
 
         /// <summary>
         /// Saves the template only when its SHA-256 differs from the last one stored, so an
-        /// unchanged download causes no file write.
+        /// unchanged download causes no file write. A failed save keeps the previous hash, so the
+        /// same template is saved again on the next download.
         /// </summary>
         private void Parse(string json, System.Text.Encoding encoding, bool forceSyncTemplates)
         {
+            string hashAnterior = ThisAddIn.metadataTemplateDashBoardSHA256;
             try
             {
                 ThisAddIn.Log.Debug("Salida JSON, tamaño: " + (json != null ? json.Length : 0));
@@ -176,6 +178,7 @@ namespace MetaCleanForOutlook.Utils
                         else
                         {
                             // Error in save xml to file
+                            ThisAddIn.metadataTemplateDashBoardSHA256 = hashAnterior;
                             if (ret != null && ret.Length > 0)
                                 ThisAddIn.Log.Error("Excepcion en la actualizacion de plantilla de metadatos desde el Dashboard :::: " + ret + " :::: " + ThisAddIn.metadataTemplateConfigFile + " :::: Result :::: Fail");
                         }
@@ -184,6 +187,7 @@ namespace MetaCleanForOutlook.Utils
             }
             catch(Exception ex)
             {
+                ThisAddIn.metadataTemplateDashBoardSHA256 = hashAnterior;
                 ThisAddIn.Log.Error("Excepcion en el parseo de la salida JSON :::: " + ex.Message + " Plantilla de metadatos Dashboard: " + ThisAddIn.metadataTemplateConfigFile + " :::: Result :::: Fail");
             }
         }
