@@ -151,6 +151,8 @@ namespace SendFileWebService
                     }
                     // The response body overwrites the uploaded file in place, using
                     // FileMode.Create, so the original is replaced only after a success status.
+                    // The upload's read stream is closed first, or the file cannot be opened.
+                    fileStream.Dispose();
                     using (Stream contentStream = await response.Content.ReadAsStreamAsync(), // get the actual content stream
                             stream = new FileStream(fileIn, FileMode.Create, FileAccess.Write, FileShare.None)) // creating a file stream 
                     {
