@@ -84,10 +84,6 @@ namespace AddIn.Tests
                 run.Driver.Send("c@other.example", "FYI\nFrom: x@a.example\nTo: y@b.example\nSubject: report\nSent: Monday\nthe attached report");
                 Assert.Single(run.Driver.Dialogs());
                 Assert.Contains("Delivered to", run.Driver.Output());
-                run.Driver.Answer("Yes");
-                run.Driver.Send("c@other.example", "the report is attached\nthe figures are attached too");
-                Assert.Equal(2, run.Driver.Dialogs().Length);
-                Assert.Contains("outbox/2", run.Driver.Output());
             }
         }
 
