@@ -36,7 +36,7 @@ namespace AddIn.Tests
 
         public string Url { get { return "http://127.0.0.1:" + Port; } }
 
-        public string Log { get { process.Kill(); return process.StandardOutput.ReadToEnd(); } }
+        public string Log { get { process.Kill(); process.WaitForExit(); return process.StandardOutput.ReadToEnd(); } }
 
         private static void Answer(HttpListenerContext context, string text)
         {
