@@ -360,7 +360,7 @@ namespace MetaCleanForOutlook
             resources.ApplyResources(this.labelTitle, "labelTitle");
             this.labelTitle.Name = "labelTitle";
             this.toolTip1.SetToolTip(this.labelTitle, resources.GetString("labelTitle.ToolTip"));
-            this.labelTitle.Click += new System.EventHandler(this.label1_Click);
+            this.labelTitle.Click += new System.EventHandler(this.labelTitle_Click);
 
             resources.ApplyResources(this.groupBox1, "groupBox1");
             this.groupBox1.Controls.Add(this.radioButtonMetaCleanOFF);
@@ -373,7 +373,7 @@ namespace MetaCleanForOutlook
             this.radioButtonMetaCleanOFF.Name = "radioButtonMetaCleanOFF";
             this.toolTip1.SetToolTip(this.radioButtonMetaCleanOFF, resources.GetString("radioButtonMetaCleanOFF.ToolTip"));
             this.radioButtonMetaCleanOFF.UseVisualStyleBackColor = true;
-            this.radioButtonMetaCleanOFF.CheckedChanged += new System.EventHandler(this.radioButton2_CheckedChanged);
+            this.radioButtonMetaCleanOFF.CheckedChanged += new System.EventHandler(this.radioButtonMetaCleanOFF_CheckedChanged);
             this.radioButtonMetaCleanOFF.Click += new System.EventHandler(this.radioButtonMetaCleanOFF_Click);
 
             resources.ApplyResources(this.radioButtonMetaCleanON, "radioButtonMetaCleanON");
@@ -382,7 +382,7 @@ namespace MetaCleanForOutlook
             this.radioButtonMetaCleanON.TabStop = true;
             this.toolTip1.SetToolTip(this.radioButtonMetaCleanON, resources.GetString("radioButtonMetaCleanON.ToolTip"));
             this.radioButtonMetaCleanON.UseVisualStyleBackColor = true;
-            this.radioButtonMetaCleanON.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+            this.radioButtonMetaCleanON.CheckedChanged += new System.EventHandler(this.radioButtonMetaCleanON_CheckedChanged);
             this.radioButtonMetaCleanON.Click += new System.EventHandler(this.radioButtonMetaCleanON_Click);
 
             resources.ApplyResources(this.groupBoxFileType, "groupBoxFileType");
@@ -400,7 +400,7 @@ namespace MetaCleanForOutlook
             this.checkBoxPdfSigned.Name = "checkBoxPdfSigned";
             this.toolTip1.SetToolTip(this.checkBoxPdfSigned, resources.GetString("checkBoxPdfSigned.ToolTip"));
             this.checkBoxPdfSigned.UseVisualStyleBackColor = true;
-            this.checkBoxPdfSigned.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.checkBoxPdfSigned.CheckedChanged += new System.EventHandler(this.checkBoxPdfSigned_CheckedChanged);
             this.checkBoxPdfSigned.Click += new System.EventHandler(this.checkBoxPdfSigned_Click);
 
             resources.ApplyResources(this.checkBoxZIP, "checkBoxZIP");
@@ -462,7 +462,7 @@ namespace MetaCleanForOutlook
             this.radioButtonCustom.Name = "radioButtonCustom";
             this.toolTip1.SetToolTip(this.radioButtonCustom, resources.GetString("radioButtonCustom.ToolTip"));
             this.radioButtonCustom.UseVisualStyleBackColor = true;
-            this.radioButtonCustom.CheckedChanged += new System.EventHandler(this.radioButton4_CheckedChanged);
+            this.radioButtonCustom.CheckedChanged += new System.EventHandler(this.radioButtonCustom_CheckedChanged);
             this.radioButtonCustom.Click += new System.EventHandler(this.radioButtonCustom_Click);
 
             resources.ApplyResources(this.radioButtonRemoveAll, "radioButtonRemoveAll");
@@ -471,7 +471,7 @@ namespace MetaCleanForOutlook
             this.radioButtonRemoveAll.TabStop = true;
             this.toolTip1.SetToolTip(this.radioButtonRemoveAll, resources.GetString("radioButtonRemoveAll.ToolTip"));
             this.radioButtonRemoveAll.UseVisualStyleBackColor = true;
-            this.radioButtonRemoveAll.CheckedChanged += new System.EventHandler(this.radioButton3_CheckedChanged);
+            this.radioButtonRemoveAll.CheckedChanged += new System.EventHandler(this.radioButtonRemoveAll_CheckedChanged);
             this.radioButtonRemoveAll.Click += new System.EventHandler(this.radioButtonRemoveAll_Click);
 
             resources.ApplyResources(this.label1, "label1");
@@ -513,7 +513,7 @@ namespace MetaCleanForOutlook
             this.labelComprar.Image = MetaCleanForOutlook.Properties.Resources.carrito;
             this.labelComprar.Name = "labelComprar";
             this.toolTip1.SetToolTip(this.labelComprar, resources.GetString("labelComprar.ToolTip"));
-            this.labelComprar.Click += new System.EventHandler(this.label22_Click);
+            this.labelComprar.Click += new System.EventHandler(this.labelComprar_Click);
             this.labelComprar.MouseEnter += new System.EventHandler(this.labelComprar_MouseEnter);
             this.labelComprar.MouseLeave += new System.EventHandler(this.labelComprar_MouseLeave);
 

@@ -81,7 +81,7 @@ namespace MetaCleanForOutlook
 
         }
 
-        private void label1_Click(object sender, EventArgs e)
+        private void labelTitle_Click(object sender, EventArgs e)
         {
 
         }
@@ -98,30 +98,30 @@ namespace MetaCleanForOutlook
             this.Hide();
         }
 
-        private void radioButton3_CheckedChanged(object sender, EventArgs e)
+        private void radioButtonRemoveAll_CheckedChanged(object sender, EventArgs e)
         {
             // Re-enters this same handler on the UI thread, where it does nothing further.
             if (this.InvokeRequired)
             {
-                LlamarFuncionDelegada delegado = new LlamarFuncionDelegada(radioButton3_CheckedChanged);
+                LlamarFuncionDelegada delegado = new LlamarFuncionDelegada(radioButtonRemoveAll_CheckedChanged);
                 this.Invoke(delegado, new object[] { sender, e });
             }
         }
 
-        private void radioButton4_CheckedChanged(object sender, EventArgs e)
+        private void radioButtonCustom_CheckedChanged(object sender, EventArgs e)
         {
             if (this.InvokeRequired)
             {
-                LlamarFuncionDelegada delegado = new LlamarFuncionDelegada(radioButton4_CheckedChanged);
+                LlamarFuncionDelegada delegado = new LlamarFuncionDelegada(radioButtonCustom_CheckedChanged);
                 this.Invoke(delegado, new object[] { sender, e });
             }
         }
 
-        private void radioButton2_CheckedChanged(object sender, EventArgs e)
+        private void radioButtonMetaCleanOFF_CheckedChanged(object sender, EventArgs e)
         {
         }
 
-        private void radioButton1_CheckedChanged(object sender, EventArgs e)
+        private void radioButtonMetaCleanON_CheckedChanged(object sender, EventArgs e)
         {
         }
 
@@ -173,7 +173,7 @@ namespace MetaCleanForOutlook
         }
         private BuyForm formularioCompra;
 
-        public void label22_Click(object sender, EventArgs e)
+        public void labelComprar_Click(object sender, EventArgs e)
         {
             // Any licence text containing "trial", in any case, opens the purchase form instead of
             // updating.
@@ -270,7 +270,7 @@ namespace MetaCleanForOutlook
             while (!workerThread.IsAlive) ;
 
             // ReadToEnd blocks until the child closes its standard output. The text it prints is
-            // the result code that label22_Click compares against, such as
+            // the result code that labelComprar_Click compares against, such as
             // "actualizacionRealizada" or "NoHayNuevaVersion".
             string ret;
             using (System.Diagnostics.Process proceso = System.Diagnostics.Process.Start(procStartInfo)) ret = proceso.StandardOutput.ReadToEnd();
@@ -1376,7 +1376,7 @@ namespace MetaCleanForOutlook
             }
         }
 
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void checkBoxPdfSigned_CheckedChanged(object sender, EventArgs e)
         {
         }
 

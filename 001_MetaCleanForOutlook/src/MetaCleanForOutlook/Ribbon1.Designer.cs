@@ -62,7 +62,7 @@ namespace MetaCleanForOutlook
             this.configMetaClean.Label = "MetaClean for Outlook";
             this.configMetaClean.Name = "configMetaClean";
             this.configMetaClean.ShowImage = true;
-            this.configMetaClean.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.button1_Click);
+            this.configMetaClean.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.configMetaClean_Click);
             // 
             // Ribbon1
             // 

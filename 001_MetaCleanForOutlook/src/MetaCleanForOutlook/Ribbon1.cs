@@ -18,7 +18,7 @@ namespace MetaCleanForOutlook
             group1.Label = ThisAddIn.res_mananager.GetString("BotonConfiguracion");
         }
 
-        private void button1_Click(object sender, RibbonControlEventArgs e)
+        private void configMetaClean_Click(object sender, RibbonControlEventArgs e)
         {
             // A null template means no settings can be shown. The message tells the user whether
             // the cause is the subscription state or a missing config file.
