@@ -145,38 +145,38 @@ namespace MetaCleanForOutlook
                 }
             }
         }
-        private bool esDestinoDeConfianza(Outlook.MailItem email, string excluded_d)
+        private bool esDestinoDeConfianza(Outlook.MailItem email, string dominiosExcluidos)
         {
-            string s = "";
+            string traza = "";
             try
             {
-                if (excluded_d == null || excluded_d.Trim().Length <= 0)
+                if (dominiosExcluidos == null || dominiosExcluidos.Trim().Length <= 0)
                 {
                     return false;
                 }
-                string[] s2 = excluded_d.Split(new char[1] { ',' });
+                string[] listaDominios = dominiosExcluidos.Split(new char[1] { ',' });
                 foreach (Outlook.Recipient item in email.Recipients)
                 {
                     string address = item.AddressEntry.Address;
-                    s = address;
+                    traza = address;
                     if (address != null && address.Trim().Length > 0)
                     {
-                        string[] s3 = address.Split(new char[1] { '@' });
-                        if (s3 != null && s3.Length == 2 && s3[1].Length > 0)
+                        string[] partesDireccion = address.Split(new char[1] { '@' });
+                        if (partesDireccion != null && partesDireccion.Length == 2 && partesDireccion[1].Length > 0)
                         {
-                            string text5 = s3[1].Trim();
-                            bool flag = false;
-                            s = s + " :::: Destino :::: " + text5 + " :::: " + s2.Length;
-                            for (int j = 0; j < s2.Length; j++)
+                            string dominio = partesDireccion[1].Trim();
+                            bool esDominioExcluido = false;
+                            traza = traza + " :::: Destino :::: " + dominio + " :::: " + listaDominios.Length;
+                            for (int j = 0; j < listaDominios.Length; j++)
                             {
-                                s = s + " :::: Iteracion :::: " + j;
-                                if (s2[j] != null && s2[j].Trim().Length > 0 && s2[j].Trim().Equals(text5, StringComparison.OrdinalIgnoreCase))
+                                traza = traza + " :::: Iteracion :::: " + j;
+                                if (listaDominios[j] != null && listaDominios[j].Trim().Length > 0 && listaDominios[j].Trim().Equals(dominio, StringComparison.OrdinalIgnoreCase))
                                 {
-                                    flag = true;
+                                    esDominioExcluido = true;
                                     break;
                                 }
                             }
-                            if (!flag)
+                            if (!esDominioExcluido)
                             {
                                 return false;
                             }
@@ -186,7 +186,7 @@ namespace MetaCleanForOutlook
             }
             catch (Exception ex)
             {
-                Log.Error("Error in the management of email accounts: " + ex.Message + " :::: " + s + " :::: Result :::: Fail");
+                Log.Error("Error in the management of email accounts: " + ex.Message + " :::: " + traza + " :::: Result :::: Fail");
                 return false;
             }
             return true;
@@ -194,12 +194,11 @@ namespace MetaCleanForOutlook
 
         private bool GetAttachmentsInfo(Outlook.MailItem email)
         {
-            StringBuilder stringBuilder = new StringBuilder();
-            string text = "";
+            string ficherosProcesar = "";
             string[] separador = new string[1] { ":>separador:::" };
             Outlook.Attachments attachments = null;
             string value;
-            int num = 0;
+            int numAdjuntos = 0;
 
             try
             {
@@ -216,7 +215,7 @@ namespace MetaCleanForOutlook
                 if (attachments != null)
                 {
                     plantillaConfiguracion.TryGetValue("excluded-Domains", out value);
-                    num = attachments.Count;
+                    numAdjuntos = attachments.Count;
                     if (attachments.Count > 0 && !esDestinoDeConfianza(email, value))
                     {
                         fileType = ExtensionesFichero();
@@ -259,25 +258,25 @@ namespace MetaCleanForOutlook
                                     else
                                     {
                                         Log.Debug("Anotacion de fichero para procesamiento: " + attachment.FileName);
-                                        string text2 = Path.Combine(Path.GetTempPath(), attachment.FileName);
+                                        string rutaTemporal = Path.Combine(Path.GetTempPath(), attachment.FileName);
 
                                         //First we check if it already exists and in this case we must delete it
-                                        if (File.Exists(text2))
+                                        if (File.Exists(rutaTemporal))
                                         {
                                             try
                                             {
-                                                File.SetAttributes(text2, FileAttributes.Normal);
-                                                File.Delete(text2);
+                                                File.SetAttributes(rutaTemporal, FileAttributes.Normal);
+                                                File.Delete(rutaTemporal);
                                             }
                                             catch (Exception ex)
                                             {
-                                                MessageBox.Show(res_mananager.GetString("ExisteFicheroDestinoBloqueado").Replace("XXX", text2) + " :::: " + ex.Message, res_mananager.GetString("TituloVentanaWarnings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                                MessageBox.Show(res_mananager.GetString("ExisteFicheroDestinoBloqueado").Replace("XXX", rutaTemporal) + " :::: " + ex.Message, res_mananager.GetString("TituloVentanaWarnings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                                             }
                                         }
-                                        attachment.SaveAsFile(text2);
-                                        File.SetAttributes(text2, FileAttributes.Normal);
-                                        text = text + attachment.FileName + separador[0];
-                                        Log.Debug("Listado de ficheros para procesamiento: " + text);
+                                        attachment.SaveAsFile(rutaTemporal);
+                                        File.SetAttributes(rutaTemporal, FileAttributes.Normal);
+                                        ficherosProcesar = ficherosProcesar + attachment.FileName + separador[0];
+                                        Log.Debug("Listado de ficheros para procesamiento: " + ficherosProcesar);
                                     }
                                 }
                                 else
@@ -293,10 +292,10 @@ namespace MetaCleanForOutlook
                                 }
                                 Marshal.ReleaseComObject(attachment);
                             }
-                            catch (Exception ex2)
+                            catch (Exception ex)
                             {
-                                Log.Error("Error al recorrer los ficheros adjuntos, valor de iteracion <i>: " + i + " Texto error: " + ex2.Message + " :::: Result :::: Fail");
-                                if (MessageBox.Show(res_mananager.GetString("ErrorEnFicherosAdjuntos").Replace("XXX", ex2.Message), res_mananager.GetString("TituloVentanaWarnings"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+                                Log.Error("Error al recorrer los ficheros adjuntos, valor de iteracion <i>: " + i + " Texto error: " + ex.Message + " :::: Result :::: Fail");
+                                if (MessageBox.Show(res_mananager.GetString("ErrorEnFicherosAdjuntos").Replace("XXX", ex.Message), res_mananager.GetString("TituloVentanaWarnings"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                                 {
                                     Marshal.ReleaseComObject(attachments);
                                     return true;
@@ -306,14 +305,14 @@ namespace MetaCleanForOutlook
                     }
                     Marshal.ReleaseComObject(attachments);
                 }
-                if (text.Length > 4)
+                if (ficherosProcesar.Length > 4)
                 {
-                    ficherosAdjuntos = text.Split(separador, StringSplitOptions.RemoveEmptyEntries);
+                    ficherosAdjuntos = ficherosProcesar.Split(separador, StringSplitOptions.RemoveEmptyEntries);
                     Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "tempZipMCCL_x"));
                     return !LanzaMetaCleanCorrecto(ficherosAdjuntos, email);
                 }
 
-                if(num < 1)
+                if(numAdjuntos < 1)
                 {
                     plantillaConfiguracion.TryGetValue("keyWordsAlert", out value);
                     if(value != null && value.Length > 0)
@@ -383,9 +382,9 @@ namespace MetaCleanForOutlook
 
                 return false;
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                MessageBox.Show(res_mananager.GetString("ErrorGestionFicherosAdjuntos").Replace("XXX", ex3.Message), res_mananager.GetString("TituloVentanaWarnings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(res_mananager.GetString("ErrorGestionFicherosAdjuntos").Replace("XXX", ex.Message), res_mananager.GetString("TituloVentanaWarnings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return true;
             }
         }
@@ -435,12 +434,12 @@ namespace MetaCleanForOutlook
                         return false;
                     }
 
-                    string text = "";
+                    string valor = "";
                     string metadataProto = "template-mail";
                     string titleText = res_mananager.GetString("AplicandoPlantillaMetadatos_Title");
 
-                    plantillaConfiguracion.TryGetValue("removeAllMetadata", out text);
-                    if (text.ToLower().Contains("true"))
+                    plantillaConfiguracion.TryGetValue("removeAllMetadata", out valor);
+                    if (valor.ToLower().Contains("true"))
                     {
                         metadataProto = "remove";
                         titleText = res_mananager.GetString("BorrandoMetadatos_Title");
@@ -454,8 +453,8 @@ namespace MetaCleanForOutlook
                     }
                     string thumbnailProto = "true";
 
-                    plantillaConfiguracion.TryGetValue("fileType-PDFSigned", out text);
-                    if (text != null && text.ToLower().Contains("true"))
+                    plantillaConfiguracion.TryGetValue("fileType-PDFSigned", out valor);
+                    if (valor != null && valor.ToLower().Contains("true"))
                     {
                         thumbnailProto = "false";
                     }
@@ -521,16 +520,16 @@ namespace MetaCleanForOutlook
                         {
                             Dictionary<string, string> keyValues = formularioConfiguracion.getConfigProperties();
 
-                            keyValues.TryGetValue("dlpTagLabels", out text);
-                            if (text != null && text.Trim().Length > 0)
+                            keyValues.TryGetValue("dlpTagLabels", out valor);
+                            if (valor != null && valor.Trim().Length > 0)
                             {
-                                dlpTags = text;
+                                dlpTags = valor;
                             }
 
-                            keyValues.TryGetValue("dlpNotifications", out text);
-                            if (text != null && text.Trim().Length > 5)
+                            keyValues.TryGetValue("dlpNotifications", out valor);
+                            if (valor != null && valor.Trim().Length > 5)
                             {
-                                emailDLP_Administrator = text.Replace(";", ",");
+                                emailDLP_Administrator = valor.Replace(";", ",");
                             }
 
                             Log.Debug("Parametros DLP" + " :::: " + "dlpTags=" + dlpTags + " :::: " + "emailDLP_Administrator=" + emailDLP_Administrator);
@@ -596,18 +595,18 @@ namespace MetaCleanForOutlook
                             if (dialogResult == DialogResult.Yes)
                             {
                                 filePaths = "";
-                                foreach (string filePath2 in MicrosoftOfficeFileListProcess)
+                                foreach (string filePath in MicrosoftOfficeFileListProcess)
                                 {
-                                    byte[] filePathBytes2 = Encoding.UTF8.GetBytes(filePath2);
-                                    filePaths = filePaths + "\"" + Convert.ToBase64String(filePathBytes2) + "\" ";
+                                    byte[] filePathBytes = Encoding.UTF8.GetBytes(filePath);
+                                    filePaths = filePaths + "\"" + Convert.ToBase64String(filePathBytes) + "\" ";
                                 }
 
-                                string text4 = rootPathAppCore + "\\resources\\extra\\MetaCleanHelper.exe";
-                                Process process2 = new Process()
+                                string rutaHelper = rootPathAppCore + "\\resources\\extra\\MetaCleanHelper.exe";
+                                Process processHelper = new Process()
                                 {
                                     StartInfo = new ProcessStartInfo()
                                     {
-                                        FileName = text4,
+                                        FileName = rutaHelper,
                                         Arguments = filePaths,
                                         UseShellExecute = false,
                                         RedirectStandardOutput = true,
@@ -615,13 +614,13 @@ namespace MetaCleanForOutlook
                                     }
                                 };
 
-                                ventanaCargando = new Loading(process2, titleText, MicrosoftOfficeFileListProcess.ToArray(), email);
+                                ventanaCargando = new Loading(processHelper, titleText, MicrosoftOfficeFileListProcess.ToArray(), email);
 
                                 ventanaCargando.ShowDialog();
                                 if (erroresProcesoFichero.Length > 5)
                                 {
-                                    DialogResult dialogResult2 = MessageBox.Show(res_mananager.GetString("AvisosFicherosProcesados") + " " + Environment.NewLine + Environment.NewLine + erroresProcesoFichero + Environment.NewLine + res_mananager.GetString("QuiereEnviarEmail"), res_mananager.GetString("TituloVentanaWarnings"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
-                                    if (dialogResult2 == DialogResult.No)
+                                    DialogResult dialogResultHelper = MessageBox.Show(res_mananager.GetString("AvisosFicherosProcesados") + " " + Environment.NewLine + Environment.NewLine + erroresProcesoFichero + Environment.NewLine + res_mananager.GetString("QuiereEnviarEmail"), res_mananager.GetString("TituloVentanaWarnings"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+                                    if (dialogResultHelper == DialogResult.No)
                                     {
                                         return false;
                                     }
@@ -636,17 +635,17 @@ namespace MetaCleanForOutlook
 
                     if (this.ficherosAdjuntos != null)
                     {
-                        foreach (string text5 in this.ficherosAdjuntos)
+                        foreach (string nombreFichero in this.ficherosAdjuntos)
                         {
-                            if (File.Exists(Path.Combine(Path.GetTempPath(), text5)))
+                            if (File.Exists(Path.Combine(Path.GetTempPath(), nombreFichero)))
                             {
                                 try
                                 {
-                                    File.Delete(Path.Combine(Path.GetTempPath(), text5));
+                                    File.Delete(Path.Combine(Path.GetTempPath(), nombreFichero));
                                 }
                                 catch (Exception ex)
                                 {
-                                    Log.Error("Se ha producido un error al borrar el fichero: " + Path.Combine(Path.GetTempPath(), text5) + " :::: " + ex.Message);
+                                    Log.Error("Se ha producido un error al borrar el fichero: " + Path.Combine(Path.GetTempPath(), nombreFichero) + " :::: " + ex.Message);
                                 }
                             }
                         }
@@ -668,9 +667,9 @@ namespace MetaCleanForOutlook
 
                 return true;
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                MessageBox.Show(res_mananager.GetString("OcurrioEsteError") + " " + ex2.Message + "\nFile: " + fileName, res_mananager.GetString("TituloVentanaWarnings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(res_mananager.GetString("OcurrioEsteError") + " " + ex.Message + "\nFile: " + fileName, res_mananager.GetString("TituloVentanaWarnings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;
             }
             finally
@@ -681,58 +680,58 @@ namespace MetaCleanForOutlook
 
         private string ExtensionesFichero()
         {
-            string text      = "";
-            string propertie = "";
+            string tiposFichero = "";
+            string valor = "";
 
             list = new List<string>();
 
-            plantillaConfiguracion.TryGetValue("fileType-PDF", out propertie);
+            plantillaConfiguracion.TryGetValue("fileType-PDF", out valor);
 
-            if (propertie != null && propertie.ToLower().Contains("true"))
+            if (valor != null && valor.ToLower().Contains("true"))
             {
-                text += "pdf,";
+                tiposFichero += "pdf,";
                 list.AddRange(pdfExtension);
             }
 
-            plantillaConfiguracion.TryGetValue("fileType-MO", out propertie);
+            plantillaConfiguracion.TryGetValue("fileType-MO", out valor);
 
-            if (propertie != null && propertie.ToLower().Contains("true"))
+            if (valor != null && valor.ToLower().Contains("true"))
             {
-                text += "mo,";
+                tiposFichero += "mo,";
                 list.AddRange(microsoftExtension);
             }
 
-            plantillaConfiguracion.TryGetValue("fileType-OO", out propertie);
+            plantillaConfiguracion.TryGetValue("fileType-OO", out valor);
 
-            if (propertie != null && propertie.ToLower().Contains("true"))
+            if (valor != null && valor.ToLower().Contains("true"))
             {
-                text += "oo,";
+                tiposFichero += "oo,";
                 list.AddRange(openOfficeExtension);
             }
 
-            plantillaConfiguracion.TryGetValue("fileType-MM", out propertie);
+            plantillaConfiguracion.TryGetValue("fileType-MM", out valor);
 
-            if (propertie != null && propertie.ToLower().Contains("true"))
+            if (valor != null && valor.ToLower().Contains("true"))
             {
-                text += "mm,";
+                tiposFichero += "mm,";
                 list.AddRange(exifToolSupportFormat);
             }
 
-            plantillaConfiguracion.TryGetValue("fileType-ZIP", out propertie);
+            plantillaConfiguracion.TryGetValue("fileType-ZIP", out valor);
 
-            if (propertie != null && propertie.ToLower().Contains("true"))
+            if (valor != null && valor.ToLower().Contains("true"))
             {
-                text += "zip,";
+                tiposFichero += "zip,";
                 list.AddRange(zipExtension);
             }
 
-            if (text.EndsWith(","))
+            if (tiposFichero.EndsWith(","))
             {
-                text = text.Substring(0, text.Length - 1);
+                tiposFichero = tiposFichero.Substring(0, tiposFichero.Length - 1);
             }
             extensionsArray = list.ToArray();
 
-            return text;
+            return tiposFichero;
         }
         public string MetaCleanVersion()
         {
