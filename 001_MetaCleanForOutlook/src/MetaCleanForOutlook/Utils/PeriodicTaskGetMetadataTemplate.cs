@@ -153,7 +153,7 @@ namespace MetaCleanForOutlook.Utils
                 }
 
                 // get the sha256 from json
-                if (ThisAddIn.metadataTemplateDashBoardSHA256.Equals(GetHashSha256FomString(json)))
+                if (ThisAddIn.metadataTemplateDashBoardSHA256.Equals(GetHashSha256FromString(json)))
                 {
                     ThisAddIn.Log.Debug("No ha cambiado la plantilla de metadatos: " + ThisAddIn.metadataTemplateConfigFile);
                 }
@@ -162,7 +162,7 @@ namespace MetaCleanForOutlook.Utils
                     using (System.Xml.XmlDictionaryReader data = System.Runtime.Serialization.Json.JsonReaderWriterFactory.CreateJsonReader(encoding.GetBytes(json), System.Xml.XmlDictionaryReaderQuotas.Max))
                     {
                         // assign sha256 from dashboard
-                        ThisAddIn.metadataTemplateDashBoardSHA256 = GetHashSha256FomString(json);
+                        ThisAddIn.metadataTemplateDashBoardSHA256 = GetHashSha256FromString(json);
                         // convert json output to xml string and write to local file
                         string ret = Globals.ThisAddIn.formularioConfiguracion.saveMetadataTemplate(ThisAddIn.metadataTemplateConfigFile, System.Xml.Linq.XElement.Load(data));
                         // The save reports success with the exact string "correcto"; any other
@@ -196,13 +196,12 @@ namespace MetaCleanForOutlook.Utils
         /// Returns lowercase hex of the SHA-256 of the UTF-8 bytes, always 64 characters; for
         /// example, byte 0x0A becomes "0a".
         /// </summary>
-        private string GetHashSha256FomString(string value)
+        private string GetHashSha256FromString(string value)
         {
             var result = new System.Text.StringBuilder();
             using (var hash = System.Security.Cryptography.SHA256.Create())
             {
-                System.Text.Encoding enc = System.Text.Encoding.UTF8;
-                Byte[] data = hash.ComputeHash(enc.GetBytes(value));
+                Byte[] data = hash.ComputeHash(System.Text.Encoding.UTF8.GetBytes(value));
                 foreach (Byte b in data)
                     result.Append(b.ToString("x2"));
             }
