@@ -256,11 +256,11 @@ namespace MetaCleanForOutlook
             procStartInfo.CreateNoWindow = true;
             procStartInfo.RedirectStandardOutput = true;
 
-            string versionCiudadLicencia = ThisAddIn.nombreAplicacion + " " + ThisAddIn.versionAplicacion;
+            string nombreVersion = ThisAddIn.nombreAplicacion + " " + ThisAddIn.versionAplicacion;
             if (ThisAddIn.isDebugMode)
-                procStartInfo.Arguments = "-updateMetaClean \"" + versionCiudadLicencia + "\" -log \"" + ThisAddIn.rootPathAppCore + "\\logFiles\\MetaCleanCore.log\"";
+                procStartInfo.Arguments = "-updateMetaClean \"" + nombreVersion + "\" -log \"" + ThisAddIn.rootPathAppCore + "\\logFiles\\MetaCleanCore.log\"";
             else
-                procStartInfo.Arguments = "-updateMetaClean \"" + versionCiudadLicencia + "\"";
+                procStartInfo.Arguments = "-updateMetaClean \"" + nombreVersion + "\"";
 
             ThisAddIn.Log.Debug("Iniciando proceso de actualizacion MetaClean for Outlook, parametros :::: " + procStartInfo.Arguments);
 
@@ -392,7 +392,7 @@ namespace MetaCleanForOutlook
                         // Si el elemento no esta en el fichero, sera un atributo del documento....
                         if (configAndMetaTagsArray.Any(kvp.Key.Equals))
                         {
-                            dictNUEVA.Add(kvp.Key, (String)kvp.Value.Clone());
+                            dictNUEVA.Add(kvp.Key, kvp.Value);
                         }
                         else
                         {

@@ -20,7 +20,7 @@ namespace MetaCleanForOutlook
         BackgroundWorker m_oWorker;
         Process proc;
 
-                string[] ficherosAdjuntos;
+        string[] ficherosAdjuntos;
         List<string> MSOFileListTrackChangesOrComments;
         List<string> DLP_FileList;
         Outlook.MailItem email;
