@@ -256,7 +256,7 @@ namespace SendFileWebService
                         document.WorkbookPart.WorkbookRevisionHeaderPart.Headers.Descendants()
                         .Where(el => el.LocalName == "reviewed")
                         .ToList()
-                        .ForEach(el => reviewedIds.Add(el.GetAttribute("rId", "").Value.ToString()));
+                        .ForEach(el => reviewedIds.Add(el.GetAttribute("rId", "").Value));
 
                         var rpart = document.WorkbookPart.WorkbookRevisionHeaderPart.WorkbookRevisionLogParts;
 
@@ -266,12 +266,12 @@ namespace SendFileWebService
                             item.Revisions.Descendants()
                             .Where(el => el.LocalName == "rcc")
                             .ToList()
-                            .ForEach(el => rccIds.Add(el.GetAttribute("rId", "").Value.ToString()));
+                            .ForEach(el => rccIds.Add(el.GetAttribute("rId", "").Value));
 
                             item.Revisions.Descendants()
                                 .Where(el => el.LocalName == "rcft")
                                 .ToList()
-                                .ForEach(el => rcftIds.Add(el.GetAttribute("rId", "").Value.ToString()));
+                                .ForEach(el => rcftIds.Add(el.GetAttribute("rId", "").Value));
                         }
 
                         // A pending change is any rcc rId not listed as reviewed and not also
@@ -302,7 +302,7 @@ namespace SendFileWebService
 
                 if (!string.IsNullOrEmpty(author))
                 {
-                    authors = authors.Where(e => ((StringValue)e.Name).Value.Equals(author)).ToList();
+                    authors = authors.Where(e => e.Name.Value.Equals(author)).ToList();
                 }
                 foreach (var presentationCommentAuthor in authors)
                 {
@@ -353,7 +353,7 @@ namespace SendFileWebService
 
                 urlWebService = args[0];
 
-                var hasError = "";
+                var resultado = "";
                 // The loop starts at zero, so args[0] is treated as a file name here as well as
                 // being stored as urlWebService.
                 for (int i = 0; i < args.Length; i++)
@@ -381,25 +381,25 @@ namespace SendFileWebService
                 // in the same form as the other error line.
                 for (int i = 0; i < argsValidated.Count; i++)
                 {
-                    hasError = "";
+                    resultado = "";
                     var ext = Path.GetExtension(argsValidated[i]).ToLower();
                     try
                     {
                         if (!File.Exists(argsValidated[i]))
                         {
-                            hasError = "ficheroNoExiste";
+                            resultado = "ficheroNoExiste";
                         }
                         else if (IsFileReadOnly(argsValidated[i]))
                         {
-                            hasError = "PermisosEscritura";
+                            resultado = "PermisosEscritura";
                         }
                         else if (IsFileLocked(argsValidated[i]))
                         {
-                            hasError = "ficheroAbierto";
+                            resultado = "ficheroAbierto";
                         }
                         else if (IsPassworded(argsValidated[i]))
                         {
-                            hasError = "ficheroProtegido";
+                            resultado = "ficheroProtegido";
                         }
                         else
                         {
@@ -408,8 +408,8 @@ namespace SendFileWebService
                             // extension is handled as a word-processing document.
                             if (ext.StartsWith(".xl"))
                             {
-                                hasError = Program.HayCambiosPendientesAceptarEnExcel(argsValidated[i]);
-                                Console.WriteLine(hasError);
+                                resultado = Program.HayCambiosPendientesAceptarEnExcel(argsValidated[i]);
+                                Console.WriteLine(resultado);
                             }
                             else
                             {
@@ -421,21 +421,21 @@ namespace SendFileWebService
                                 acceptedRevs.SaveAs(argsValidated[i]);
 
                                 // No author is passed, so all comments are removed.
-                                hasError = Program.DeleteCommentsWordDocuments(argsValidated[i]);
-                                if (hasError.Equals("correcto"))
+                                resultado = Program.DeleteCommentsWordDocuments(argsValidated[i]);
+                                if (resultado.Equals("correcto"))
                                 {
                                     Console.WriteLine($"Updating metadata file: {Path.GetFileName(argsValidated[i])} :::: Successful");
                                 }
                                 else
                                 {
-                                    Console.WriteLine($"Updating metadata file: {Path.GetFileName(argsValidated[i])} :::: Error :::: {hasError}");
+                                    Console.WriteLine($"Updating metadata file: {Path.GetFileName(argsValidated[i])} :::: Error :::: {resultado}");
                                 }
 
                             }
 
 
                         }
-                        if (hasError is "ficheroNoExiste" or "PermisosEscritura" or "ficheroAbierto" or "ficheroProtegido") Console.WriteLine($"Updating metadata file: {Path.GetFileName(argsValidated[i])} :::: Error :::: {hasError}");
+                        if (resultado is "ficheroNoExiste" or "PermisosEscritura" or "ficheroAbierto" or "ficheroProtegido") Console.WriteLine($"Updating metadata file: {Path.GetFileName(argsValidated[i])} :::: Error :::: {resultado}");
                     }
                     catch (Exception ex)
                     {
