@@ -17,7 +17,7 @@ namespace MetaCleanForOutlook
         /// The signature matches the event handlers, so a handler can pass itself to Invoke when it
         /// is called off the UI thread.
         /// </summary>
-        private delegate void LlamarFuncionDelegada(object param1, EventArgs param2);      
+        private delegate void LlamarFuncionDelegada(object sender, EventArgs e);
         String MetaCleanID = "";
 
         // Configuration Params + Metadata params:
