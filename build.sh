@@ -8,8 +8,8 @@ export MONO_IOMAP=all
 build() { dotnet build "$1" -c Release -nologo -v q "${@:2}"; }
 
 rm -rf "$OUT"
-build 001_MetaCleanForOutlook/MetaCleanForOutlook.csproj -o "$OUT/addin"
-build 002_SendFileWebService/SendFileWebService.csproj -o "$OUT/resources/extra"
+build MetaCleanForOutlook/MetaCleanForOutlook.csproj -o "$OUT/addin"
+build SendFileWebService/SendFileWebService.csproj -o "$OUT/resources/extra"
 build stubs/MetaCleanMail/MetaCleanMail.csproj -o "$OUT"
 build stubs/Dashboard/Dashboard.csproj -o "$OUT/dashboard"
 build stubs/Outlook/OutlookHost/OutlookHost.csproj
@@ -17,7 +17,7 @@ mkdir -p "$OUT/host" "$OUT/logFiles" "$OUT/MetaCleanSendLogFiles" "$OUT/bin"
 cp stubs/IExplore.exe "$OUT/bin/"
 cp stubs/Outlook/OutlookHost/bin/Release/net48/OutlookHost.exe* "$OUT/host/"
 cp -r stubs/Dashboard/data "$OUT/dashboard/"
-cp -r 001_MetaCleanForOutlook/install/. "$OUT/"
+cp -r MetaCleanForOutlook/install/. "$OUT/"
 echo "Installed into $OUT"
 [ "${2:-}" = "--no-tests" ] && exit 0
 TEST_ARGS=("${@:2}")
