@@ -451,12 +451,12 @@ namespace MetaCleanForOutlook
                         byte[] filePathBytes = System.Text.Encoding.UTF8.GetBytes(filePath);
                         filePaths += "\"" + Convert.ToBase64String(filePathBytes) + "\" ";
                     }
-                    string thumbnailProto = "true";
+                    string protectPdfSignedProto = "true";
 
                     plantillaConfiguracion.TryGetValue("fileType-PDFSigned", out valor);
                     if (valor != null && valor.ToLower().Contains("true"))
                     {
-                        thumbnailProto = "false";
+                        protectPdfSignedProto = "false";
                     }
 
                     string isDLPLicence = "";
@@ -468,7 +468,7 @@ namespace MetaCleanForOutlook
                     string arg = "-mailFiles "      + filePaths + 
                                  "-metadata "       + metadataProto + 
                                  " -type "          + fileType + 
-                                 " -protectPdfSigned "   + thumbnailProto + isDLPLicence +
+                                 " -protectPdfSigned "   + protectPdfSignedProto + isDLPLicence +
                                  " -outlookApp"; 
 
                     if (isDebugMode)
