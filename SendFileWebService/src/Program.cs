@@ -133,7 +133,7 @@ namespace SendFileWebService
         {
             try
             {
-                using (var fileStream = new StreamContent(File.Open(fileIn, FileMode.Open, FileAccess.Read)))
+                using (var fileContent = new StreamContent(File.Open(fileIn, FileMode.Open, FileAccess.Read)))
                 using (var client = new HttpClient())
                 using (var formData = new MultipartFormDataContent())
                 {
@@ -142,7 +142,7 @@ namespace SendFileWebService
                     formData.Add(new StringContent("force"), "forceWordProcess");
                     formData.Add(new StringContent("MetaCleanForOutlook v.3.0.0 (from Windows Desktop)"), "appName");
                     formData.Add(new StringContent("mo,oo,pdf,mm,zip"), "enabledFileTypes");
-                    formData.Add(fileStream, "file", Path.GetFileName(fileIn));
+                    formData.Add(fileContent, "file", Path.GetFileName(fileIn));
 
                     var response = client.PostAsync(urlWebService, formData).Result;
                     if (!response.IsSuccessStatusCode)
@@ -152,7 +152,7 @@ namespace SendFileWebService
                     // The response body overwrites the uploaded file in place, using
                     // FileMode.Create, so the original is replaced only after a success status.
                     // The upload's read stream is closed first, or the file cannot be opened.
-                    fileStream.Dispose();
+                    fileContent.Dispose();
                     using (Stream contentStream = await response.Content.ReadAsStreamAsync(), // get the actual content stream
                             stream = new FileStream(fileIn, FileMode.Create, FileAccess.Write, FileShare.None)) // creating a file stream 
                     {
